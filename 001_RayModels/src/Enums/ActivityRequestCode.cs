@@ -1,0 +1,7 @@
+namespace Ray.Models.Enums
+{
+	public enum ActivityRequestCode
+	{
+		PickImageFromGallery = 1001
+	}
+}

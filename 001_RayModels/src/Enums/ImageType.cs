@@ -1,0 +1,8 @@
+namespace Ray.Models.Enums
+{
+	public enum ImageType
+	{
+		ListImage = 0,
+		DetailImage = 1
+	}
+}

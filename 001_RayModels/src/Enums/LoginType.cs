@@ -1,0 +1,8 @@
+namespace Ray.Models.Enums
+{
+	public enum LoginType
+	{
+		Common = 0,
+		Facebook = 1
+	}
+}

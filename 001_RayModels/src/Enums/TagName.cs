@@ -1,0 +1,7 @@
+namespace Ray.Models.Enums
+{
+    public enum TagName
+    {
+		NewsId = 1,
+    }
+}

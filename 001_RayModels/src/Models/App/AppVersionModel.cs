@@ -1,0 +1,7 @@
+namespace Ray.Models.Models.App
+{
+    public class AppVersionModel
+    {
+		public string RequiredAppVersion { get; set; }
+    }
+}

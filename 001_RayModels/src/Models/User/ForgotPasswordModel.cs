@@ -1,0 +1,7 @@
+namespace Ray.Models.Models.User
+{
+	public class ForgotPasswordModel
+	{
+		public string Email { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Ray.Models.Models.User
+{
+	public class UserRegisterModel : UserModel
+	{
+		public string Password { get; set; }
+
+		public string ConfirmPassword { get; set; }
+	}
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Linq;
+
+namespace Ray.Common.Helpers
+{
+    public static class SolrHelper
+    {
+        public static string BuildIdsForSolrQuery(this string ids,int from=0, int to=0)
+        {
+            string uniqueNodes = string.Empty;
+            if (ids.Contains(","))
+            {
+                int count = 0;
+                var array = ids.Split(',');
+                if (to!=0)
+                {
+                    if (from!=0)
+                    {
+                        array = array.Skip(from-1).Take(to-1).ToArray();
+                    }
+                    else
+                    {
+                        array = array.Take(to).ToArray();
+                    }
+                }
+                var length = array.Length;
+                for (int i = 0; i <= array.Length - 1; i++)
+                {                    
+                    uniqueNodes = uniqueNodes + array[i] + "^" + (length - count).ToString() + " ";
+                    count++;
+                }
+            }
+            else
+            {
+                uniqueNodes = ids;
+            }
+            return uniqueNodes;
+        }
+    }
+}

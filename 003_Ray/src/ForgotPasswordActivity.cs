@@ -1,0 +1,164 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Google.Android.Material.TextField;
+using Ray.Common.Helpers;
+using Ray.Helpers;
+using Ray.Models.Enums;
+using Ray.Models.Models.User;
+using Ray.Services.Api;
+using static Ray.Common.AppSettings;
+
+namespace Ray
+{
+    [Activity(Theme = "@style/AppTheme", ScreenOrientation = ScreenOrientation.Portrait)]
+    public class ForgotPasswordActivity : BaseActivity
+    {
+        #region Events
+        private Button btn_submit;
+        private TextInputLayout txtemail_layout;
+        private TextInputEditText txt_forgot_password_email;
+        #endregion
+        #region LifeCycle
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.activity_forgot_password);
+
+            SetupActionbar(true, GetString(Resource.String.back));
+            btn_submit = FindViewById<Button>(Resource.Id.btn_submit);
+            txtemail_layout = FindViewById<TextInputLayout>(Resource.Id.txtemail_layout);
+            txt_forgot_password_email = FindViewById<TextInputEditText>(Resource.Id.txt_forgot_password_email);
+
+            btn_submit.Click += (sender, e) =>
+            {
+                this.ShowLoading(false);
+
+                new Handler().PostDelayed(() =>
+                {
+                    if (!ValidateInputsFileds())
+                    {
+                        this.HideLoading();
+                        return;
+                    }
+
+                    UserService service = new UserService();
+                    var result = service.ForgotPassword(new ForgotPasswordModel { Email = txt_forgot_password_email.Text });
+
+                    if (result)
+                    {
+
+                        ModalHelper modal = new ModalHelper
+                        {
+                            Context = this,
+                            Message = GetString(Resource.String.passwordrecovery),
+                            Title = GetString(Resource.String.checkyouremail),
+                            WithNegative = false,
+                            WithPositive = true,
+                            ModalType = ModalType.Error
+                        };
+                        modal.ShowModal();
+                    }
+
+                    this.HideLoading();
+                }, 500);
+            };
+
+            txt_forgot_password_email.TextChanged += (e, x) =>
+            {
+                InputFieldChangeStatus(false, (int)ValidateFieldEnum.Email, txt_forgot_password_email);
+            };
+        }
+
+        private bool ValidateInputsFileds()
+        {
+
+            InputFieldChangeStatus(false, (int)ValidateFieldEnum.Email, txt_forgot_password_email);
+
+            return (!string.IsNullOrEmpty(txt_forgot_password_email.Text));
+        }
+
+        private void InputFieldChangeStatus(bool hasFocus, int typeFieldValidate, TextInputEditText field)
+        {
+            if (hasFocus)
+            {
+                return;
+            }
+
+            View tooltip = null;
+            var _tooltip = tooltipsViews.FirstOrDefault(v => v.Id == typeFieldValidate);
+
+            if (typeFieldValidate == (int)ValidateFieldEnum.Email)
+            {
+
+                if (!IsValid(field.Text))
+                {
+                    tooltip = toolTipsManager.Show(ToolTipHelper.GetTooltipByField(this, field, this.FindViewById<RelativeLayout>(Resource.Id.fragmentLayout), ((ValidateFieldEnum)typeFieldValidate).GetEnumDescription(), true));
+                    tooltip.Id = typeFieldValidate;
+                }
+            }
+            else
+            {
+                if (string.IsNullOrEmpty(field.Text))
+                {
+                    tooltip = toolTipsManager.Show(ToolTipHelper.GetTooltipByField(this, field, this.FindViewById<RelativeLayout>(Resource.Id.fragmentLayout), ((ValidateFieldEnum)typeFieldValidate).GetEnumDescription(), true));
+                    tooltip.Id = typeFieldValidate;
+                }
+            }
+
+            if (tooltip != null)
+            {
+                tooltipsViews.Add(tooltip);
+                return;
+            }
+
+            if (_tooltip != null)
+            {
+                _tooltip.PerformClick();
+                toolTipsManager.Dismiss(_tooltip, true);
+                tooltipsViews.Remove(_tooltip);
+            }
+        }
+        private bool IsValid(string emailaddress)
+        {
+            try
+            {
+                bool isValid = Regex.IsMatch(emailaddress, RegexEmailValidation, RegexOptions.IgnoreCase);
+                bool IsNullOrEmptyEmail = String.IsNullOrEmpty(emailaddress);
+                return isValid && !IsNullOrEmptyEmail;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        #endregion
+        #region Events
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            switch (item.ItemId)
+            {
+                case Android.Resource.Id.Home:
+                    base.OnBackPressed();
+                    Finish();
+                    OverridePendingTransition(Resource.Animation.slide_up_nostalgia, Resource.Animation.slide_down_nostalgia);
+                    return true;
+                default:
+                    return true;
+            }
+        }
+
+        public override void OnBackPressed()
+        {
+            base.OnBackPressed();
+            Finish();
+            OverridePendingTransition(Resource.Animation.slide_up_nostalgia, Resource.Animation.slide_down_nostalgia);
+        }
+        #endregion
+    }
+}

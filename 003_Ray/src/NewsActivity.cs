@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Android;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Content.Res;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Net;
+using Android.OS;
+using Android.Runtime;
+using Android.Text;
+using Android.Text.Style;
+using Android.Util;
+using Android.Views;
+using Android.Views.Animations;
+using Android.Webkit;
+using Android.Widget;
+using Exception = Java.Lang.Exception;
+using Android.Transitions;
+using Android.Net.Sip;
+using Ray.Models.Models.Menu;
+using Ray.Common;
+using Ray.Common.Helpers;
+using Ray.Helpers;
+using Ray.Services.Api;
+using Ray.Adapters;
+using Ray.Models.Enums;
+using Object = Java.Lang.Object;
+using String = Java.Lang.String;
+using LinearLayoutManager = AndroidX.RecyclerView.Widget.LinearLayoutManager;
+
+namespace Ray
+{
+    [Activity(Theme = "@style/AppTheme", MainLauncher = false, ScreenOrientation = ScreenOrientation.Portrait)]
+    public class NewsActivity : BaseActivity
+    {
+        int newsCategoryId;
+        AndroidX.RecyclerView.Widget.RecyclerView newsRecyclerView;
+        AndroidX.RecyclerView.Widget.LinearLayoutManager glm;
+        NewsAdapter newsAdapter;
+        int currentFromIndex;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            var newsCategoryId = Intent.GetIntExtra(Extras.NewsCategoryId.ToString(), 0);
+            var newsCategoryName = Intent.GetStringExtra(Extras.NewsCategoryName.ToString().Trim());
+
+            //This is by name for static menu
+            if (newsCategoryId == 0 && RayApplication.appMenu.Any(x => x.Title.ToLower() == newsCategoryName.ToLower()))
+                newsCategoryId = GetCategoryIdByName(newsCategoryName);
+
+            base.OnCreate(savedInstanceState);
+
+            SetContentView(Resource.Layout.newsbycategory);
+
+	        SetupActionbar(additionalActionbarTitle: newsCategoryName.FirstCharToUpper());
+            AnalyticsHelper.TrackScreen(this, newsCategoryName);
+
+            newsRecyclerView = FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.newsRecyclerView);            
+
+            if(newsCategoryId != 0)
+            {
+                var resetEvent = new ManualResetEvent(false);
+                ThreadPool.QueueUserWorkItem((arg) =>
+                {
+                    ((RayApplication)Application).SetNewsByCategory(newsCategoryId, currentFromIndex, AppSettings.NewsTakeNumber, AppHelper.RemoveDiacritics(newsCategoryName));
+                    resetEvent.Set();
+                });
+
+                resetEvent.WaitOne();
+
+                newsAdapter = new NewsAdapter(((RayApplication)Application).categoryNews[newsCategoryId], this, this, new Models.Models.News.NewsAdapterProperties());
+                currentFromIndex = AppSettings.NewsTakeNumber + 1;
+                newsAdapter.NotifyItemRangeInserted(currentFromIndex, ((RayApplication)Application).categoryNews[newsCategoryId].Count);
+                newsRecyclerView.SetAdapter(newsAdapter);
+                glm = new LinearLayoutManager(this);
+                newsRecyclerView.SetLayoutManager(glm);
+            }
+
+            if(((RayApplication)Application).categoryNews[newsCategoryId].Count >= AppSettings.NewsTakeNumber)
+            {
+                glm = new LinearLayoutManager(this);
+                bool noMoreLoad = false;
+                newsRecyclerView.SetLayoutManager(glm);
+                var onScrollListener = new OnScrollListener(glm);
+
+                onScrollListener.LoadMoreEvent += (object sender, EventArgs e) =>
+                {
+                    if(!noMoreLoad)
+                    {
+                        //fetching data from server
+                        var resetEvent = new ManualResetEvent(false);
+                        List<Models.Models.News.NewsModel> newNews = new List<Models.Models.News.NewsModel>();
+                        ThreadPool.QueueUserWorkItem((arg) =>
+                        {
+                            newNews = ((RayApplication)Application).SetNewsByCategory(newsCategoryId, currentFromIndex, AppSettings.NewsTakeNumber, AppHelper.RemoveDiacritics(newsCategoryName));
+                            resetEvent.Set();
+                        });
+
+                        resetEvent.WaitOne();
+
+                        //is there more data to fetch
+                        newsAdapter.NotifyItemRangeInserted(currentFromIndex, newNews.Count);
+                        currentFromIndex += AppSettings.NewsTakeNumber + 1;
+                        onScrollListener.IsLoadingMore = false;
+
+                        if(newNews.Count < AppSettings.NewsTakeNumber)
+                        {
+                            noMoreLoad = true;
+
+                            //Find more button in current view
+                            var btnLoadMore = newsRecyclerView.FindViewById<Android.Widget.LinearLayout>(Resource.Id.loadMoreLayout);
+
+                            if (btnLoadMore != null)
+                                btnLoadMore.Visibility = ViewStates.Gone;
+                        }
+                    }
+                };
+
+                newsRecyclerView.SetOnScrollListener(onScrollListener);
+            }
+        }
+
+        public override void OnBackPressed()
+        {
+            CleanSelectedCategory();
+
+            Finish();
+            base.OnBackPressed();
+            OverridePendingTransition(Resource.Animation.no_animation, Resource.Animation.to_right);
+        }
+
+        protected override void OnResume()
+        {
+            HideLoading();
+
+            base.OnResume();
+        }
+    }
+}

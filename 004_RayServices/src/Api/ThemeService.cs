@@ -1,0 +1,20 @@
+using Ray.Common;
+using Ray.Models.Models.Theme;
+using System.Collections.Generic;
+
+namespace Ray.Services.Api
+{
+    public class ThemeService
+    {
+        public List<SectionsColor> GetAll()
+        {
+           var param = new ParamService();
+            Services services = new Services();
+            ParamService parameters = new ParamService();
+            parameters.Url = AppSettings.GetTheme;
+            var result = services.Get<ThemeModel>(parameters);
+            var ss = Newtonsoft.Json.JsonConvert.DeserializeObject<ThemesConfig>(result.Data.Structure);
+            return ss?.SectionsColors;
+        }
+    }
+}
