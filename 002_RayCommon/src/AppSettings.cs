@@ -6,14 +6,14 @@ namespace Ray.Common
         {
             get
             {
-                return "https://apimobile.newschannel.example/";
+                return System.Environment.GetEnvironmentVariable("RAY_API_URL") ?? "https://apimobile.newschannel.example/";
             }
         }
         public static string SiteUrl
         {
             get
             {
-                return "https://newschannel.example";
+                return System.Environment.GetEnvironmentVariable("RAY_SITE_URL") ?? "https://newschannel.example";
             }
         }
         public static string ImageUrl
@@ -27,7 +27,7 @@ namespace Ray.Common
         {
             get
             {
-                return "https://apisend.pushsender.example/api";
+                return System.Environment.GetEnvironmentVariable("RAY_API_SEND") ?? "https://apisend.pushsender.example/api";
             }
         }
         public static string FacebookImageUrl

@@ -1,9 +1,6 @@
 using Ray.Common;
 using Ray.Common.Helpers;
-using Ray.Enums;
-using Ray.Models.Models.Image;
 using Ray.Models.Models.Layoutinstance;
-using Ray.Models.Models.Layoutinstance.Ast;
 using Ray.Models.Models.News;
 using Ray.Models.Models.Node;
 using Ray.Models.Models.Solr;

@@ -19,7 +19,7 @@ namespace Ray.Common.Helpers
             string htmlTagPattern = "<(.|\n)*?>";
             return Regex.Replace(text, htmlTagPattern, string.Empty);
         }
-        public static string GetEnumDescription(Enum value)
+        public static string GetEnumDescription(this Enum value)
         {
 
             DescriptionAttribute[] attributes = (DescriptionAttribute[])value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false);

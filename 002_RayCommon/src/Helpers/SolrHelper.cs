@@ -16,7 +16,7 @@ namespace Ray.Common.Helpers
                 {
                     if (from!=0)
                     {
-                        array = array.Skip(from-1).Take(to-1).ToArray();
+                        array = array.Skip(from).Take(to).ToArray();
                     }
                     else
                     {

@@ -7,6 +7,15 @@ namespace Ray.Models.Models.Solr
 		public Response<T> response { get; set; }
 	}
 
+	public class ResponseHeader
+	{
+		public int status { get; set; }
+
+		public int QTime { get; set; }
+
+		public Params @params { get; set; }
+	}
+
 	public class Params
 	{
 		public string q { get; set; }
