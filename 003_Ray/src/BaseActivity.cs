@@ -77,6 +77,8 @@ namespace Ray
             get { return Typeface.CreateFromAsset(Assets, "Roboto-Light.ttf"); }
         }
 
+        public bool HasStatusBar { get; set; } = true;
+
         #endregion
 
         #region Variables
@@ -87,7 +89,7 @@ namespace Ray
         protected View contentView;
         protected RelativeLayout bodyLayout;
         protected View loadingView;
-        protected Menu menu;
+        protected IMenu menu;
         protected AndroidX.AppCompat.Widget.Toolbar toolbar;
         private bool isMenuSetted = false;
         protected SharedPreferencesHelper sharedPreferences;
@@ -131,8 +133,8 @@ namespace Ray
                                         if (!string.IsNullOrEmpty(additionalData["id"]?.ToString()))
                                         {
                                             var id = Convert.ToInt32(additionalData["id"]?.ToString());
-                                            intent.PutExtra(Extras.NoteId.ToString(), id);
-                                            intent.PutExtra(Extras.PushNotificationType.ToString(), "note");
+                                            intent.PutExtra(Extras.NewsId.ToString(), id);
+                                            intent.PutExtra(Extras.NotificationType.ToString(), "note");
                                             StartActivity(intent);//redirects
                                         }
                                         break;
@@ -140,8 +142,8 @@ namespace Ray
                                         if (!string.IsNullOrEmpty(additionalData["categoryName"]?.ToString()))
                                         {
                                             var categoryName = additionalData["categoryName"]?.ToString();
-                                            intent.PutExtra(Extras.SeachName.ToString(), categoryName);
-                                            intent.PutExtra(Extras.PushNotificationType.ToString(), "section");
+                                            intent.PutExtra(Extras.NewsCategoryName.ToString(), categoryName);
+                                            intent.PutExtra(Extras.NotificationType.ToString(), "section");
                                             StartActivity(intent);//redirects
                                         }
                                         break;
@@ -160,11 +162,11 @@ namespace Ray
                            .InFocusDisplaying(OSInFocusDisplayOption.Notification)
                            .EndInit();
 
-                if (!sharedPreferences.GetKey<bool>(SharedPreferencesKey.FirsTime.ToString()))
+                if (!sharedPreferences.GetKey<bool>(SharedPreferencesKey.AppAlreadyInitialized.ToString()))
                 {
                     OneSignal.Current.SetSubscription(true);
-                    sharedPreferences.SaveKey(SharedPreferencesKey.OptIn.ToString(), true);
-                    sharedPreferences.SaveKey(SharedPreferencesKey.FirsTime.ToString(), true);
+                    sharedPreferences.SaveKey(SharedPreferencesKey.IsPushNotificationEnabled.ToString(), true);
+                    sharedPreferences.SaveKey(SharedPreferencesKey.AppAlreadyInitialized.ToString(), true);
                 }
 
                 OneSignal.Current.IdsAvailable(new IdsAvailableCallback(IdsAvailable));
@@ -180,7 +182,7 @@ namespace Ray
                     PositiveAction = null,
                     WithNegative = true,
                     WithPositive = true,
-                    ModalType = ModalType.Warning
+                    ModalType = ModalType.OkCancel
                 };
                 modal.ShowModal();
             }
@@ -196,7 +198,7 @@ namespace Ray
             toolbar.Visibility = ViewStates.Gone;
         }
 
-        public void SetupActionbar(bool showBackButton, string title = null, bool showToolbar = true)
+        public void SetupActionbar(bool showBackButton = false, string additionalActionbarTitle = null, bool showToolbar = true)
         {
             if (!showToolbar)
             {
@@ -254,12 +256,12 @@ namespace Ray
                 }
             };
 
-            if (title != null)
+            if (additionalActionbarTitle != null)
             {
                 txtTitle.Visibility = ViewStates.Visible;
                 imgBroadcast.Visibility = ViewStates.Gone;
                 txtTitle.SetTypeface(RobotoLight, TypefaceStyle.Normal);
-                txtTitle.Text = title;
+                txtTitle.Text = additionalActionbarTitle;
             }
             else
             {
@@ -336,7 +338,7 @@ namespace Ray
                                     Title = GetString(Resource.String.nointernet),
                                     WithNegative = false,
                                     WithPositive = true,
-                                    ModalType = ModalType.Error
+                                    ModalType = ModalType.OkOnly
                                 };
                                 modal.ShowModal();
                             }
@@ -362,8 +364,8 @@ namespace Ray
                             else
                             {
                                 Intent intent = new Intent(this, typeof(NewsActivity));
-                                intent.PutExtra(Extras.Id.ToString(), selectedMenuCategoryId);
-                                intent.PutExtra(Extras.SeachName.ToString(), selectedMenuName);
+                                intent.PutExtra(Extras.NewsCategoryId.ToString(), selectedMenuCategoryId);
+                                intent.PutExtra(Extras.NewsCategoryName.ToString(), selectedMenuName);
                                 this.ShowLoading(false);
                                 StartActivity(intent);
                                 OverridePendingTransition(Resource.Animation.enter_anim, Resource.Animation.exit_anim);
@@ -477,7 +479,7 @@ namespace Ray
 
         public bool LoadUserData()
         {
-            var json = sharedPreferences.GetKey<string>(SharedPreferencesKey.userString.ToString());
+            var json = sharedPreferences.GetKey<string>(SharedPreferencesKey.UserData.ToString());
             if (string.IsNullOrEmpty(json))
             {
                 currentUser = new UserModel();
@@ -491,7 +493,7 @@ namespace Ray
 
         public void DeleteUserData()
         {
-            sharedPreferences.RemoveKey(SharedPreferencesKey.userString.ToString());
+            sharedPreferences.RemoveKey(SharedPreferencesKey.UserData.ToString());
             currentUser = null;
         }
 
@@ -548,7 +550,7 @@ namespace Ray
                 txtUsername.SetTypeface(RobotoBold, TypefaceStyle.Bold);
 
                 headerView.Visibility = ViewStates.Visible;
-                if (sharedPreferences.GetKey<string>(SharedPreferencesKey.LoginType.ToString()) == LoginType.facebook.ToString())
+                if (sharedPreferences.GetKey<string>(SharedPreferencesKey.LoginType.ToString()) == LoginType.Facebook.ToString())
                     Glide.With(this).Load(string.Format(AppSettings.FacebookImageUrl, currentUser.FacebookId)).Into(imgUserImageProfile);
                 else
                     Glide.With(this).Load(string.Format(AppSettings.ImageUrl, currentUser.ProfileImagePath)).Into(imgUserImageProfile);
@@ -563,7 +565,7 @@ namespace Ray
 
         protected bool IsPushNotificationPending()
         {
-            var pushNotificationType = Intent.GetStringExtra(Extras.PushNotificationType.ToString());
+            var pushNotificationType = Intent.GetStringExtra(Extras.NotificationType.ToString());
 
             return !string.IsNullOrEmpty(pushNotificationType);
         }

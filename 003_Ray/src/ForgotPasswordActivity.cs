@@ -60,7 +60,7 @@ namespace Ray
                             Title = GetString(Resource.String.checkyouremail),
                             WithNegative = false,
                             WithPositive = true,
-                            ModalType = ModalType.Error
+                            ModalType = ModalType.OkOnly
                         };
                         modal.ShowModal();
                     }
@@ -71,16 +71,16 @@ namespace Ray
 
             txt_forgot_password_email.TextChanged += (e, x) =>
             {
-                InputFieldChangeStatus(false, (int)ValidateFieldEnum.Email, txt_forgot_password_email);
+                InputFieldChangeStatus(false, (int)ValidateFieldEnum.EmailInvalid, txt_forgot_password_email);
             };
         }
 
         private bool ValidateInputsFileds()
         {
 
-            InputFieldChangeStatus(false, (int)ValidateFieldEnum.Email, txt_forgot_password_email);
+            InputFieldChangeStatus(false, (int)ValidateFieldEnum.EmailInvalid, txt_forgot_password_email);
 
-            return (!string.IsNullOrEmpty(txt_forgot_password_email.Text));
+            return IsValid(txt_forgot_password_email.Text);
         }
 
         private void InputFieldChangeStatus(bool hasFocus, int typeFieldValidate, TextInputEditText field)
@@ -93,7 +93,7 @@ namespace Ray
             View tooltip = null;
             var _tooltip = tooltipsViews.FirstOrDefault(v => v.Id == typeFieldValidate);
 
-            if (typeFieldValidate == (int)ValidateFieldEnum.Email)
+            if (typeFieldValidate == (int)ValidateFieldEnum.EmailInvalid)
             {
 
                 if (!IsValid(field.Text))

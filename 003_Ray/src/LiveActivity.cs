@@ -73,9 +73,9 @@ namespace Ray
                             else
                             {
                                 var playerActivity = new Intent(this, typeof(VideoActivity));
-                                playerActivity.PutExtra(Extras.Url.ToString(), image.GetTag(Resource.Id.tag).ToString());
-                                playerActivity.PutExtra(Extras.IsLoop.ToString(), image.GetTag(Resource.Id.isLoop).ToString());
-                                playerActivity.PutExtra(Extras.webView.ToString(), image.GetTag(Resource.Id.webView)?.ToString());
+                                playerActivity.PutExtra(Extras.VideoUrl.ToString(), image.GetTag(Resource.Id.tag).ToString());
+                                playerActivity.PutExtra(Extras.WifiRequired.ToString(), image.GetTag(Resource.Id.isLoop).ToString());
+                                playerActivity.PutExtra(Extras.IsRadio.ToString(), image.GetTag(Resource.Id.webView)?.ToString());
                                 StartActivity(playerActivity);
                             }
                             

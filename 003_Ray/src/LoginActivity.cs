@@ -11,7 +11,6 @@ using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Text;
 using Android.Views;
-using Android.Views.Animations;
 using Android.Widget;
 using Android.OS;
 using AndroidX.DrawerLayout.Widget;
@@ -94,17 +93,17 @@ namespace Ray
                         Title = GetString(Resource.String.login_fail),
                         PositiveAction = () => { },
                         WithPositive = true,
-                        ModalType = Ray.Models.Enums.ModalType.WithPositive,
+                        ModalType = Ray.Models.Enums.ModalType.OkOnlyWithAction,
                     };
 
                     modalHelper.ShowModal();
                 }
                 else
-                    SaveLoginInfoAndRedirect(Models.Enums.LoginType.Local);
+                    SaveLoginInfoAndRedirect(Models.Enums.LoginType.Common);
             };
 
             btn_continue.Click += delegate {
-                sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.UserFirstTimeLogin.ToString(), true);
+                sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.AvoidLogin.ToString(), true);
 
                 Android.Content.Intent a2 = new Android.Content.Intent(this, typeof(MainActivity));
                 StartActivity(a2);
@@ -114,7 +113,7 @@ namespace Ray
 
             labelsign_up.Click += delegate
             {
-                sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.UserFirstTimeLogin.ToString(), true);
+                sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.AvoidLogin.ToString(), true);
 
                 Android.Content.Intent a2 = new Android.Content.Intent(this, typeof(RegisterActivity));
                 StartActivity(a2);
@@ -122,7 +121,7 @@ namespace Ray
             };
 
            img_register.Click += delegate {
-                sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.UserFirstTimeLogin.ToString(), true);
+                sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.AvoidLogin.ToString(), true);
 
                 Android.Content.Intent a2 = new Android.Content.Intent(this, typeof(RegisterActivity));
                 StartActivity(a2);
@@ -130,11 +129,11 @@ namespace Ray
            };
 
             txtUsername.TextChanged += delegate {
-                InputFieldChangeStatus(false, (int)Models.Enums.ValidateFieldEnum.Username, txtUsername);
+                InputFieldChangeStatus(false, (int)Models.Enums.ValidateFieldEnum.LoginUserName, txtUsername);
             };
 
             txtPassword.TextChanged += delegate {
-                InputFieldChangeStatus(false, (int)Models.Enums.ValidateFieldEnum.Password, txtPassword);
+                InputFieldChangeStatus(false, (int)Models.Enums.ValidateFieldEnum.LoginPassword, txtPassword);
             };
 
             forgot_password.Click += (object sender, System.EventArgs e) =>
@@ -147,8 +146,8 @@ namespace Ray
 
         void SaveLoginInfoAndRedirect(Models.Enums.LoginType loginType)
         {
-            sharedPreferences.SaveKey<string>(Models.Enums.SharedPreferencesKey.UserAllData.ToString(), JsonConvert.SerializeObject(loginResult));
-            sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.UserFirstTimeLogin.ToString(), false);
+            sharedPreferences.SaveKey<string>(Models.Enums.SharedPreferencesKey.UserData.ToString(), JsonConvert.SerializeObject(loginResult));
+            sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.AvoidLogin.ToString(), false);
             sharedPreferences.SaveKey<string>(Models.Enums.SharedPreferencesKey.LoginType.ToString(), loginType.ToString());
             BaseActivity.currentUser = loginResult;
             Android.Content.Intent a = new Android.Content.Intent(this, typeof(MainActivity));
@@ -159,8 +158,8 @@ namespace Ray
 
         bool ValidateInputsFileds()
         {
-            InputFieldChangeStatus(false, (int)Models.Enums.ValidateFieldEnum.Username, txtUsername);
-            InputFieldChangeStatus(false, (int)Models.Enums.ValidateFieldEnum.Password, txtPassword);
+            InputFieldChangeStatus(false, (int)Models.Enums.ValidateFieldEnum.LoginUserName, txtUsername);
+            InputFieldChangeStatus(false, (int)Models.Enums.ValidateFieldEnum.LoginPassword, txtPassword);
 
             return !string.IsNullOrEmpty(txtUsername.Text)
                     && !string.IsNullOrEmpty(txtPassword.Text);

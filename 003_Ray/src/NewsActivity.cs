@@ -13,15 +13,11 @@ using Android.Net;
 using Android.OS;
 using Android.Runtime;
 using Android.Text;
-using Android.Text.Style;
 using Android.Util;
 using Android.Views;
-using Android.Views.Animations;
 using Android.Webkit;
 using Android.Widget;
 using Exception = Java.Lang.Exception;
-using Android.Transitions;
-using Android.Net.Sip;
 using Ray.Models.Models.Menu;
 using Ray.Common;
 using Ray.Common.Helpers;
@@ -74,7 +70,7 @@ namespace Ray
                 resetEvent.WaitOne();
 
                 newsAdapter = new NewsAdapter(((RayApplication)Application).categoryNews[newsCategoryId], this, this, new Models.Models.News.NewsAdapterProperties());
-                currentFromIndex = AppSettings.NewsTakeNumber + 1;
+                currentFromIndex = AppSettings.NewsTakeNumber;
                 newsAdapter.NotifyItemRangeInserted(currentFromIndex, ((RayApplication)Application).categoryNews[newsCategoryId].Count);
                 newsRecyclerView.SetAdapter(newsAdapter);
                 glm = new LinearLayoutManager(this);
@@ -105,7 +101,7 @@ namespace Ray
 
                         //is there more data to fetch
                         newsAdapter.NotifyItemRangeInserted(currentFromIndex, newNews.Count);
-                        currentFromIndex += AppSettings.NewsTakeNumber + 1;
+                        currentFromIndex += AppSettings.NewsTakeNumber;
                         onScrollListener.IsLoadingMore = false;
 
                         if(newNews.Count < AppSettings.NewsTakeNumber)

@@ -173,7 +173,7 @@ namespace Ray
                 txtNewsCategory.TransitionName = GetString(Resource.String.transitionNewsCategory);
             }
 
-            if (newsDetailType == NewsListTemplate.CoverStyle)
+            if (newsDetailType == NewsListTemplate.PrintedEdition)
             {
                 SetupActionbar(false, newsModel.Nodes_slug.FirstOrDefault()?.Replace("-", " ")?.FirstCharToUpper());
                 scrollView.SetOnScrollChangeListener(this);
@@ -302,7 +302,7 @@ namespace Ray
 
         void ReturnPreviousActivity()
         {
-            if (newsDetailType == NewsListTemplate.CoverStyle)
+            if (newsDetailType == NewsListTemplate.PrintedEdition)
             {
                 initialDownYCoord = 0;
                 this.Finish();
