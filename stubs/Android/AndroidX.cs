@@ -18,7 +18,6 @@ namespace AndroidX.Fragment.App
     public class Fragment : Java.Lang.Object
     {
         public FragmentActivity Activity { get; internal set; }
-        public Context Context => Activity;
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
     }
 
@@ -48,7 +47,6 @@ namespace AndroidX.ViewPager.Widget
     public class ViewPager : ViewGroup
     {
         PagerAdapter adapter;
-        public ViewPager(Context context) : base(context) { }
         public ViewPager(Context context, IAttributeSet attrs) : base(context) { }
         public PagerAdapter Adapter
         {
@@ -107,13 +105,10 @@ namespace AndroidX.DrawerLayout.Widget
         internal bool open;
         int mode;
         readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
-        public DrawerLayout(Context context) : base(context) { }
         public DrawerLayout(Context context, IAttributeSet attrs) : base(context) { }
         public void SetDrawerLockMode(int lockMode) { mode = lockMode; if (lockMode != LockModeUnlocked) Set(lockMode == LockModeLockedOpen); }
         public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
         public void CloseDrawers() => Set(false);
-        public void OpenDrawer(int gravity) => Set(true);
-        public void OpenDrawer(View drawerView) => Set(true);
         internal void Toggle() { if (open ? mode != LockModeLockedOpen : mode != LockModeLockedClosed) Set(!open); }
         void Set(bool o)
         {
@@ -132,14 +127,11 @@ namespace AndroidX.RecyclerView.Widget
     {
         internal Adapter adapter;
         LayoutManager layout;
-        OnScrollListener single;
-        readonly List<OnScrollListener> listeners = new List<OnScrollListener>();
+        internal OnScrollListener single;
         public RecyclerView(Context context) : base(context) { }
         public void SetAdapter(Adapter adapter) { this.adapter = adapter; if (adapter != null) adapter.rv = this; Bind(); }
         public void SetLayoutManager(LayoutManager layout) { this.layout = layout; layout.rv = this; }
         public void SetOnScrollListener(OnScrollListener listener) => single = listener;
-        public void AddOnScrollListener(OnScrollListener listener) => listeners.Add(listener);
-        internal IEnumerable<OnScrollListener> ScrollListeners => listeners.Prepend(single).Where(l => l != null).ToList();
 
         internal void Bind()
         {
@@ -159,10 +151,7 @@ namespace AndroidX.RecyclerView.Widget
             public virtual int GetItemViewType(int position) => 0;
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
-            public void NotifyDataSetChanged() => rv?.Bind();
-            public void NotifyItemInserted(int position) => rv?.Bind();
             public void NotifyItemRangeInserted(int positionStart, int itemCount) => rv?.Bind();
-            public void NotifyItemChanged(int position) => rv?.Bind();
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -175,20 +164,17 @@ namespace AndroidX.RecyclerView.Widget
         {
             internal RecyclerView rv;
             public int ItemCount => rv?.adapter?.ItemCount ?? 0;
-            public int ChildCount => rv?.ChildCount ?? 0;
         }
 
         public abstract class OnScrollListener : Java.Lang.Object
         {
             public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
-            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
         }
     }
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
         public LinearLayoutManager(Context context) { }
-        public int FindFirstVisibleItemPosition() => ItemCount > 0 ? 0 : -1;
         public int FindLastVisibleItemPosition() => ItemCount - 1;
     }
 }
@@ -213,11 +199,6 @@ namespace AndroidX.Core.Widget
         public void SetOnScrollChangeListener(IOnScrollChangeListener l) => listener = l;
         public interface IOnScrollChangeListener { void OnScrollChange(NestedScrollView v, int scrollX, int scrollY, int oldScrollX, int oldScrollY); }
     }
-}
-
-namespace AndroidX.CardView.Widget
-{
-    public class CardView : FrameLayout { public CardView(Context context) : base(context) { } }
 }
 
 namespace Google.Android.Material.Navigation

@@ -15,7 +15,6 @@ namespace Android.App
     public sealed class ActivityAttribute : Attribute
     {
         public string Theme { get; set; }
-        public string Label { get; set; }
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
@@ -24,7 +23,7 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ApplicationAttribute : Attribute { }
 
-    public enum Result { Canceled = 0, FirstUser = 1, Ok = -1 }
+    public enum Result { }
 
     public class Application : ContextWrapper
     {
@@ -73,7 +72,6 @@ namespace Android.App
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { d.buttons[-1] = (text, handler); return this; }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { d.buttons[-2] = (text, handler); return this; }
             public AlertDialog Create() => d;
-            public AlertDialog Show() { d.Show(); return d; }
         }
     }
 }

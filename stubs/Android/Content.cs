@@ -41,9 +41,7 @@ namespace Android.Content
         Intent Put(string name, object value) { extras[name] = value; return this; }
         public Intent PutExtra(string name, string value) => Put(name, value);
         public Intent PutExtra(string name, int value) => Put(name, value);
-        public Intent PutExtra(string name, bool value) => Put(name, value);
         public int GetIntExtra(string name, int defaultValue) => extras.TryGetValue(name, out var v) && v is int i ? i : defaultValue;
-        public bool GetBooleanExtra(string name, bool defaultValue) => extras.TryGetValue(name, out var v) && v is bool b ? b : defaultValue;
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var v) ? v as string : null;
         public Intent AddFlags(ActivityFlags flags) => this;
         public Intent SetType(string type) => this;
@@ -55,8 +53,6 @@ namespace Android.Content
     {
         string GetString(string key, string defValue);
         bool GetBoolean(string key, bool defValue);
-        int GetInt(string key, int defValue);
-        bool Contains(string key);
         ISharedPreferencesEditor Edit();
     }
 
@@ -64,9 +60,7 @@ namespace Android.Content
     {
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutInt(string key, int value);
         ISharedPreferencesEditor Remove(string key);
-        bool Commit();
         void Apply();
     }
 
@@ -77,13 +71,10 @@ namespace Android.Content
         T Get<T>(string key, T def) => d.TryGetValue(key, out var v) ? (T)v : def;
         public string GetString(string key, string defValue) => Get(key, defValue);
         public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
-        public int GetInt(string key, int defValue) => Get(key, defValue);
-        public bool Contains(string key) => d.ContainsKey(key);
         public ISharedPreferencesEditor Edit() => new Prefs { d = d };
         ISharedPreferencesEditor Put(string key, object value) { edits.Add(() => { if (value == null) d.Remove(key); else d[key] = value; }); return this; }
         public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
         public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-        public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
         public ISharedPreferencesEditor Remove(string key) => Put(key, null);
         public bool Commit() { edits.ForEach(e => e()); edits.Clear(); return true; }
         public void Apply() => Commit();
@@ -127,7 +118,7 @@ namespace Android.Graphics
         }
     }
 
-    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
+    public enum TypefaceStyle { Normal = 0, Bold = 1 }
     public class PorterDuff : Java.Lang.Object { public enum Mode { SrcAtop } }
 
     public class Typeface : Java.Lang.Object

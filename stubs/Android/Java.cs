@@ -12,18 +12,17 @@ namespace Java.Lang
         public override string ToString() => v ?? base.ToString();
         public static implicit operator Object(string value) => value == null ? null : new String(value);
         public static implicit operator Object(bool value) => new Object(value ? "true" : "false");
-        public static implicit operator Object(int value) => new Object(value.ToString());
     }
 
     public sealed class String : Object { public String(string s) : base(s) { } }
-    public class Exception : System.Exception { public Exception() { } public Exception(string message) : base(message) { } }
+    public class Exception : System.Exception { public Exception(string message) : base(message) { } }
 }
 
 namespace Android.Runtime
 {
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
     public class GeneratedEnumAttribute : Attribute { }
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0 }
 }
 
 namespace Android
@@ -46,7 +45,6 @@ namespace Android.OS
 
     public class Handler : Java.Lang.Object
     {
-        public bool Post(Action action) => PostDelayed(action, 0);
         public bool PostDelayed(Action action, long delayMillis) { Phone.Current.Post(action, delayMillis); return true; }
     }
 }

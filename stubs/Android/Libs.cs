@@ -23,7 +23,7 @@ namespace Com.OneSignal.Abstractions
 {
     public delegate void NotificationOpened(OSNotificationOpenedResult result);
     public delegate void IdsAvailableCallback(string playerID, string pushToken);
-    public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
+    public enum OSInFocusDisplayOption { Notification }
     public class OSNotificationOpenedResult { public OSNotification notification; }
     public class OSNotification { public OSNotificationPayload payload; }
     public class OSNotificationPayload { public Dictionary<string, object> additionalData; }
@@ -49,7 +49,7 @@ namespace Com.Tomergoldst.Tooltips
 {
     public class ToolTip : Java.Lang.Object
     {
-        public const int PositionAbove = 0, PositionBelow = 1, AlignCenter = 0, AlignLeft = 1;
+        public const int PositionAbove = 0, PositionBelow = 1;
         internal Context context;
         internal View anchor;
         internal ViewGroup root;
@@ -60,8 +60,6 @@ namespace Com.Tomergoldst.Tooltips
             readonly ToolTip tip;
             public Builder(Context context, View anchorView, ViewGroup rootView, string message, int position) =>
                 tip = new ToolTip { context = context, anchor = anchorView, root = rootView, message = message };
-            public Builder SetAlign(int align) => this;
-            public Builder SetBackgroundColor(int color) => this;
             public ToolTip Build() => tip;
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the phone itself, device class Android.Device.Phone (new Phone(appAssembly), Run(command)); its home screen shows the app's icon, tapped to launch it again: app, activity stack, main-thread queue, dialogs, toasts, tooltips, prefs, OneSignal.
+// Stand-in for the phone itself, device class Android.Device.Phone (new Phone(appAssembly), Run(command)); its home screen shows the app's icon, tapped to launch it again: app, activity stack, main-thread queue, dialogs, tooltips, prefs, OneSignal.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,7 +49,6 @@ namespace Android.Device
         internal readonly HashSet<string> Files;
         internal readonly List<AlertDialog> Dialogs = new List<AlertDialog>();
         internal readonly List<View> Tips = new List<View>();
-        internal readonly List<string> Toasts = new List<string>();
 
         public Phone(Assembly app)
         {
@@ -74,7 +73,6 @@ namespace Android.Device
         }
 
         public Activity Activity => stack.LastOrDefault();
-        public IReadOnlyList<Intent> Opened => opened;
         public string OneSignalUserId { get; } = Guid.NewGuid().ToString();
         public bool? Subscribed { get; private set; }
         public NotificationOpened NotificationOpenedHandler { get; internal set; }
@@ -90,7 +88,7 @@ namespace Android.Device
             var line = command.Trim();
             int sp = line.IndexOf(' ');
             string cmd = sp < 0 ? line : line[..sp], arg = sp < 0 ? "" : line[(sp + 1)..].Trim();
-            if (cmd != "screen") { Toasts.Clear(); openedMark = opened.Count; }
+            if (cmd != "screen") openedMark = opened.Count;
             var top = Activity;
             if (top == null && cmd == "tap" && arg == app.GetName().Name) Start(new Intent(Application, launcher));
             else if (top == null && cmd != "screen" && cmd != "quit") throw new DeviceException("the app is closed");
@@ -116,7 +114,7 @@ namespace Android.Device
                     break;
                 case "scroll":
                     var v = Find(top, arg);
-                    if (v is RecyclerView rv) foreach (var l in rv.ScrollListeners) l.OnScrolled(rv, 0, 100);
+                    if (v is RecyclerView rv) rv.single?.OnScrolled(rv, 0, 100);
                     else if (v is NestedScrollView ns) ns.listener?.OnScrollChange(ns, 0, 100, 0, 0);
                     else throw new DeviceException("cannot scroll " + arg);
                     break;
@@ -177,7 +175,6 @@ namespace Android.Device
             if (top != null) foreach (var v in top.root.Shown) Render(sb, v, 0);
             foreach (var d in Dialogs.Where(d => d.context == top))
                 sb.AppendLine($"dialog: {d.title} / {d.message}" + string.Concat(d.buttons.Values.Select(b => $" [{b.text}]")));
-            foreach (var t in Toasts) sb.AppendLine("toast: " + t);
             foreach (var t in Tips.Where(t => t.Context == top)) sb.AppendLine("tooltip: " + ((TextView)t).Text);
             foreach (var i in opened.Skip(openedMark)) sb.AppendLine("opened: " + i);
             return sb.ToString().TrimEnd();
@@ -255,7 +252,6 @@ namespace Android.Device
         string Resolve(string s) => s?.StartsWith("@") == true ? Value(Kind(s[1..s.IndexOf('/')]) + s[s.IndexOf('/')..]) : s;
         internal string GetString(int id) => Value(Name(id, "String", "Color"));
         internal float GetDimension(int id) => float.Parse(Regex.Match(Value(Name(id, "Dimension")), @"^-?[\d.]+").Value, System.Globalization.CultureInfo.InvariantCulture);
-        internal string Ref(int id) => "@" + Name(id, "Drawable").Replace("Drawable/", "drawable/");
 
         internal Drawable GetDrawable(int id)
         {

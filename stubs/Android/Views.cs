@@ -14,7 +14,7 @@ using Android.Util;
 namespace Android.Views
 {
     public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
+    public enum MotionEventActions { Down = 0, Cancel = 3 }
     public interface IMenu { }
     public interface IMenuItem { int ItemId { get; } }
     public class MotionEvent : Java.Lang.Object { public MotionEventActions Action { get; } public float RawY { get; } }
@@ -30,7 +30,6 @@ namespace Android.Views
         public Context Context { get; }
         public int Id { get; set; } = -1;
         public ViewStates Visibility { get; set; }
-        public Java.Lang.Object Tag { get; set; }
         public Drawable Background { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public string TransitionName { get; set; }
@@ -54,8 +53,6 @@ namespace Android.Views
     public class ViewGroup : View
     {
         public ViewGroup(Context context) : base(context) { }
-        public int ChildCount => kids.Count;
-        public View GetChildAt(int index) => kids.ElementAtOrDefault(index);
         public void AddView(View child)
         {
             if (child.parent != null) throw new Java.Lang.Exception("The specified child already has a parent.");
@@ -136,7 +133,6 @@ namespace Android.Widget
         internal string source;
         public ImageView(Context context) : base(context) { }
         public void SetImageDrawable(Drawable drawable) => source = drawable?.name;
-        public void SetImageResource(int resId) => source = Phone.Current.Ref(resId);
         internal override string Info => source == null ? null : $" [{source}]";
     }
 
@@ -148,19 +144,10 @@ namespace Android.Widget
         public VideoView(Context context) : base(context) { }
         public bool IsPlaying { get; private set; }
         public void SetVideoURI(Android.Net.Uri uri) => this.uri = uri?.ToString();
-        public void SetVideoPath(string path) => uri = path;
         public void Start() => IsPlaying = true;
         internal override string Info => uri == null ? null : $" [{uri}]" + (IsPlaying ? " playing" : "");
     }
 
-    public enum ToastLength { Short = 0, Long = 1 }
-
-    public class Toast : Java.Lang.Object
-    {
-        string text;
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast { text = text };
-        public void Show() => Phone.Current.Toasts.Add(text);
-    }
 }
 
 namespace Android.Webkit
@@ -174,10 +161,9 @@ namespace Android.Webkit
         string shown;
         public WebView(Context context) : base(context) { }
         public WebSettings Settings { get; } = new WebSettings();
-        public void LoadUrl(string url) => shown = $" [{url}]";
         public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
         {
-            var text = Regex.Replace(data ?? "", @"<(head|style|script)\b.*?</\1\s*>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            var text = Regex.Replace(data ?? "", @"<(head|style|script|(\w+)[^>]*display:none)\b.*?</(\1|\2)\s*>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
             text = Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", " ")), @"\s+", " ").Trim();
             shown = $" \"{text}\"";
         }

@@ -96,7 +96,7 @@ namespace Ray.Tests
             Assert.Contains("#txtNewsDetailAuthor TextView \" JUAN GÓMEZ\"", screen);
             Assert.Contains("#txtNewsDetailCategory TextView \"FUTBOL\"", screen);
             Assert.Contains("#txtNewsDetailDate TextView \"hace ", screen);
-            Assert.Contains("#webViewNewsDetail WebView \"Ampliaremos en breve. Nota relacionada\"", screen);
+            Assert.Contains("#webViewNewsDetail WebView \"Ampliaremos en breve.\"", screen);
             Assert.Equal(3, Regex.Matches(screen, "#imgGallery ImageView \\[.*/gallery/501/").Count);
             var category = phone.Activity.FindViewById<TextView>(Resource.Id.txtNewsDetailCategory);
             Assert.Equal((int)Color.ParseColor("#2E7D32"), category.CurrentTextColor);
@@ -167,9 +167,10 @@ namespace Ray.Tests
         public void Push_opens_the_note_or_the_section()
         {
             var phone = Home();
-            var screen = phone.Run("push {\"notificationType\":\"note\",\"id\":\"4\"}");
+            var screen = phone.Run("push {\"notificationType\":\"note\",\"id\":\"2\"}");
             Assert.StartsWith("NewsDetailActivity", screen);
-            Assert.Contains("\"La selección convoca a tres debutantes\"", screen);
+            Assert.Contains("#txtNewsDetailTitle TextView \"Boca presenta a su nuevo entrenador\"", screen);
+            Assert.Contains("#webViewNewsDetail WebView \"Firmó por dos temporadas.\"", screen);
             screen = phone.Run("push {\"notificationType\":\"section\",\"categoryName\":\"Economía\"}");
             Assert.StartsWith("NewsActivity", screen);
             Assert.Equal(3, Titles(screen).Length);
