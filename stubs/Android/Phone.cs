@@ -215,7 +215,7 @@ namespace Android.Device
 
         internal void Start(Intent intent)
         {
-            if (intent.type == null) opened.Add(intent);
+            if (intent.type == null) { opened.Add(intent); resumed = null; }
             else Post(() => Launch(intent), 0);
         }
 
