@@ -17,7 +17,6 @@ namespace AndroidX.Fragment.App
 
     public class Fragment : Java.Lang.Object
     {
-        public FragmentActivity Activity { get; internal set; }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
     }
 
@@ -28,7 +27,6 @@ namespace AndroidX.Fragment.App
         public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
         {
             var f = GetItem(position);
-            f.Activity = container.Context as FragmentActivity;
             var v = f.OnCreateView(LayoutInflater.From(container.Context), container, null);
             if (v != null) container.AddView(v);
             return f;
@@ -101,21 +99,14 @@ namespace AndroidX.DrawerLayout.Widget
 {
     public class DrawerLayout : ViewGroup
     {
-        public const int LockModeUnlocked = 0, LockModeLockedClosed = 1, LockModeLockedOpen = 2;
+        public const int LockModeUnlocked = 0, LockModeLockedClosed = 1;
         internal bool open;
         int mode;
-        readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
         public DrawerLayout(Context context, IAttributeSet attrs) : base(context) { }
-        public void SetDrawerLockMode(int lockMode) { mode = lockMode; if (lockMode != LockModeUnlocked) Set(lockMode == LockModeLockedOpen); }
-        public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
-        public void CloseDrawers() => Set(false);
-        internal void Toggle() { if (open ? mode != LockModeLockedOpen : mode != LockModeLockedClosed) Set(!open); }
-        void Set(bool o)
-        {
-            if (open == o) return;
-            open = o;
-            foreach (var l in listeners.ToList()) if (o) l.OnDrawerOpened(kids.Skip(1).FirstOrDefault()); else l.OnDrawerClosed(kids.Skip(1).FirstOrDefault());
-        }
+        public void SetDrawerLockMode(int lockMode) { mode = lockMode; if (lockMode == LockModeLockedClosed) open = false; }
+        public void AddDrawerListener(IDrawerListener listener) { }
+        public void CloseDrawers() => open = false;
+        internal void Toggle() { if (mode != LockModeLockedClosed) open = !open; }
         internal override IEnumerable<View> Shown => open ? kids : kids.Take(1);
         public interface IDrawerListener { void OnDrawerOpened(View drawerView); void OnDrawerClosed(View drawerView); }
     }

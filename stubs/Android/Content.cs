@@ -76,8 +76,7 @@ namespace Android.Content
         public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
         public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
         public ISharedPreferencesEditor Remove(string key) => Put(key, null);
-        public bool Commit() { edits.ForEach(e => e()); edits.Clear(); return true; }
-        public void Apply() => Commit();
+        public void Apply() { edits.ForEach(e => e()); edits.Clear(); }
     }
 }
 

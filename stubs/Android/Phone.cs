@@ -75,7 +75,7 @@ namespace Android.Device
         public Activity Activity => stack.LastOrDefault();
         public string OneSignalUserId { get; } = Guid.NewGuid().ToString();
         public bool? Subscribed { get; private set; }
-        public NotificationOpened NotificationOpenedHandler { get; internal set; }
+        internal NotificationOpened NotificationOpenedHandler;
 
         Builder IOneSignal.StartInit(string appID) => new Builder();
         void IOneSignal.IdsAvailable(IdsAvailableCallback callback) => callback(OneSignalUserId, "token-" + OneSignalUserId);
