@@ -47,15 +47,15 @@ namespace Ray.Services
                 });
                 SolrResponse<LayoutInstanceModel> assets = assetsService.GetAllSolr(new ParamService()
                 {
-                    Url = AppSettings.ApiUrl + String.Format(AppSettings.GetAssetsIdByCategory, nodeResult.response?.docs.FirstOrDefault()?.Id)
+                    Url = AppSettings.ApiUrl + String.Format(AppSettings.GetAssetsIdByCategory, nodeResult?.response?.docs.FirstOrDefault()?.Id)
                 });
 
                 SolrResponse<NewsModel> newsModel = GetAllSolr(new ParamService()
                 {
-                    Url = AppSettings.ApiUrl + String.Format(AppSettings.GetNewsForListingHome, SolrHelper.BuildIdsForSolrQuery(assets.response.docs.FirstOrDefault()?.AssetIds, 0, 0))
+                    Url = AppSettings.ApiUrl + String.Format(AppSettings.GetNewsForListingHome, SolrHelper.BuildIdsForSolrQuery(assets?.response?.docs.FirstOrDefault()?.AssetIds, 0, 0))
                 });
                 var newsModelList = newsModel?.response.docs?.ToList();
-                news = OrderNewsByLayoutInstanceIdsResult(newsModelList, assets.response.docs.FirstOrDefault()?.AssetIds);
+                news = OrderNewsByLayoutInstanceIdsResult(newsModelList, assets?.response?.docs.FirstOrDefault()?.AssetIds);
             }
             else
             {
@@ -63,13 +63,13 @@ namespace Ray.Services
                 {
                     Url = String.Format(AppSettings.GetNodeDetail, id)
                 });
-                if (nodeResult.response.docs.FirstOrDefault().IsDiagrammable)
+                if (nodeResult?.response?.docs?.FirstOrDefault()?.IsDiagrammable == true)
                 {
                     SolrResponse<LayoutInstanceModel> assets = assetsService.GetAllSolr(new ParamService()
                     {
                         Url = AppSettings.ApiUrl + String.Format(AppSettings.GetAssetsIdByCategory, id)
                     });
-                    var ids = SolrHelper.BuildIdsForSolrQuery(assets.response.docs.FirstOrDefault()?.AssetIds, from, take);
+                    var ids = SolrHelper.BuildIdsForSolrQuery(assets?.response?.docs.FirstOrDefault()?.AssetIds, from, take);
                     if (!string.IsNullOrEmpty(ids))
                     {
                         SolrResponse<NewsModel> newsModel = GetAllSolr(new ParamService()
@@ -83,7 +83,7 @@ namespace Ray.Services
                 {
                     news = GetAllSolr(new ParamService()
                     {
-                        Url = AppSettings.ApiUrl + String.Format(AppSettings.GetNewsForListing, categoryName.ToLower(), from, take)
+                        Url = AppSettings.ApiUrl + String.Format(AppSettings.GetNewsForListing, (categoryName ?? nodeResult?.response?.docs?.FirstOrDefault()?.Title_en)?.ToLower(), from, take)
                     })?.response.docs?.ToList();
                 }
             }
@@ -96,7 +96,7 @@ namespace Ray.Services
             ParamService parameters = new ParamService();
 
             parameters.Url = String.Format(AppSettings.GetSearch, "Title_en:\"" + Uri.EscapeDataString(searchText) + "\"^10 OR Description_en:(\"" + Uri.EscapeDataString(searchText) + "\")^1&sort=PublicationDate desc");
-            return GetAllSolr(parameters).response.docs?.ToList();
+            return GetAllSolr(parameters)?.response?.docs?.ToList();
         }
     }
 }

@@ -73,11 +73,13 @@ namespace Ray.Services
                     stream.Write(utf8, 0, utf8.Length);
                 }
 
-                var response = (HttpWebResponse)httpWebRequest.GetResponse();
-
-                var json = new StreamReader(response.GetResponseStream()).ReadToEnd();
-                return string.IsNullOrEmpty(json)
-                    ? default(T) : JsonConvert.DeserializeObject<T>(json);
+                using (var response = (HttpWebResponse)httpWebRequest.GetResponse())
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                {
+                    var json = reader.ReadToEnd();
+                    return string.IsNullOrEmpty(json)
+                        ? default(T) : JsonConvert.DeserializeObject<T>(json);
+                }
             }
             catch (WebException webEx)
             {
@@ -112,6 +114,14 @@ namespace Ray.Services
             {
                 HttpWebRequest httpWebRequest = (HttpWebRequest)HttpWebRequest.Create(param.Url);
 
+                if (param.Header != null)
+                {
+                    foreach (var item in param.Header)
+                    {
+                        httpWebRequest.Headers.Add(item.Key, item.Value);
+                    }
+                }
+
                 //POST the json string using a stream writer.
                 httpWebRequest.ContentType = "application/json";
                 httpWebRequest.Method = "POST";
@@ -119,7 +129,7 @@ namespace Ray.Services
                 {
                     streamWriter.Write(json);
                 }
-                HttpWebResponse httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+                using (HttpWebResponse httpResponse = (HttpWebResponse)httpWebRequest.GetResponse())
                 using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
                 {
                     if (httpResponse.StatusCode == HttpStatusCode.OK)
@@ -168,8 +178,12 @@ namespace Ray.Services
                     stream.Write(utf8, 0, utf8.Length);
                 }
 
-                var response = (HttpWebResponse)httpWebRequest.GetResponse();
-                var json = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                string json;
+                using (var response = (HttpWebResponse)httpWebRequest.GetResponse())
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                {
+                    json = reader.ReadToEnd();
+                }
 
                 if (!string.IsNullOrEmpty(json))
                 {
@@ -204,7 +218,7 @@ namespace Ray.Services
                             var text = reader.ReadToEnd();
                             result = new ApiResponseModel
                             {
-                                StatusCode = HttpStatusCode.InternalServerError,
+                                StatusCode = HttpStatusCode.BadRequest,
                                 Success = false,
                                 Result = text,
                             };

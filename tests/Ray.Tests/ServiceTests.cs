@@ -39,6 +39,25 @@ namespace Ray.Tests
             var news = pages.SelectMany(p => p).ToList();
             Assert.Equal(23, news.Select(n => n.Id).Distinct().Count());
             Assert.Equal(news.OrderByDescending(n => DateTime.Parse(n.PublicationDate)), news);
+            Assert.Equal(pages[0].Select(n => n.Id), service.GetByCategory(700, 0, AppSettings.NewsTakeNumber).Select(n => n.Id));
+            Assert.Equal(pages[0].Select(n => n.Id), service.GetByCategory(799, 0, AppSettings.NewsTakeNumber, "Deportes").Select(n => n.Id));
+        }
+
+        [Fact]
+        public void A_failed_request_gives_no_data_and_no_exception()
+        {
+            var url = Environment.GetEnvironmentVariable("RAY_API_URL");
+            Environment.SetEnvironmentVariable("RAY_API_URL", url + "missing/");
+            try
+            {
+                Assert.Null(new ThemeService().GetAll());
+                Assert.Null(new NewsService().SearchNews("copa"));
+                Assert.Null(new NewsService().GetByCategory(AppSettings.HomeId, 0, 0));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("RAY_API_URL", url);
+            }
         }
 
         [Fact]

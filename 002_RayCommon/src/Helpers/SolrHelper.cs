@@ -8,7 +8,7 @@ namespace Ray.Common.Helpers
         public static string BuildIdsForSolrQuery(this string ids,int from=0, int to=0)
         {
             string uniqueNodes = string.Empty;
-            if (ids.Contains(","))
+            if (ids?.Contains(",") == true)
             {
                 int count = 0;
                 var array = ids.Split(',');

@@ -16,8 +16,7 @@ namespace Ray.Services.Api
                 param.Url = AppSettings.PostSegments;
                 var services = new Services();
 
-                services.PostJson(param, JsonConvert.SerializeObject(segment));
-                return true;
+                return services.PostJson(param, JsonConvert.SerializeObject(segment));
 
             }
             catch

@@ -13,6 +13,8 @@ namespace Ray.Services.Api
             ParamService parameters = new ParamService();
             parameters.Url = AppSettings.GetTheme;
             var result = services.Get<ThemeModel>(parameters);
+            if (result?.Data?.Structure == null)
+                return null;
             var ss = Newtonsoft.Json.JsonConvert.DeserializeObject<ThemesConfig>(result.Data.Structure);
             return ss?.SectionsColors;
         }
