@@ -341,6 +341,8 @@ namespace Ray
                                     ModalType = ModalType.OkOnly
                                 };
                                 modal.ShowModal();
+                                this.HideLoading();
+                                return;
                             }
 
                             selectedMenuCategoryId = GetCategoryIdByName(txtMenItem.Text);
@@ -357,7 +359,7 @@ namespace Ray
 
                             if (!string.IsNullOrEmpty(menuItemUrl) && menuItemUrl.Contains("http"))
                             {
-                                var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(menuItemUrl.ToLower()));
+                                var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(menuItemUrl));
                                 intent.AddFlags(ActivityFlags.NewTask);
                                 StartActivity(intent);
                             }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -39,7 +40,7 @@ namespace Ray
             {
                 this.ShowLoading(false);
 
-                new Handler().PostDelayed(() =>
+                new Handler().PostDelayed(async () =>
                 {
                     if (!ValidateInputsFileds())
                     {
@@ -48,7 +49,7 @@ namespace Ray
                     }
 
                     UserService service = new UserService();
-                    var result = service.ForgotPassword(new ForgotPasswordModel { Email = txt_forgot_password_email.Text });
+                    var result = await Task.Run(() => service.ForgotPassword(new ForgotPasswordModel { Email = txt_forgot_password_email.Text }));
 
                     if (result)
                     {
@@ -113,6 +114,7 @@ namespace Ray
 
             if (tooltip != null)
             {
+                tooltipsViews.Remove(_tooltip);
                 tooltipsViews.Add(tooltip);
                 return;
             }

@@ -5,7 +5,7 @@ using Android.OS;
 using Android.Widget;
 using Ray.Services.Api;
 using System;
-using System.Threading;
+using System.Threading.Tasks;
 using BumpTech.GlideLib;
 using Android.Views;
 using Android.Net;
@@ -30,14 +30,11 @@ namespace Ray
             ll = FindViewById<LinearLayout>(Resource.Id.layFix);
             ShowLoading(false);
             Handler handler = new Handler();
-            handler.PostDelayed(() =>
+            handler.PostDelayed(async () =>
             {
-                ManualResetEvent oSignal = new ManualResetEvent(false);
-                System.Threading.ThreadPool.QueueUserWorkItem((obj) => {
+                await Task.Run(() => {
                     header = new MenuService().GetHeader();
-                    oSignal.Set();
                 });
-                oSignal.WaitOne ();
 
                 if (header == null)
                 {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using System.Threading;
+using System.Threading.Tasks;
 using Android;
 using Android.App;
 using Android.Content;
@@ -58,7 +58,7 @@ namespace Ray
 
             drawerLayout.SetDrawerLockMode(DrawerLayout.LockModeLockedClosed);
 
-            btn_login.Click += delegate {
+            btn_login.Click += async delegate {
                 if (!ValidateInputsFileds())
                     return;
 
@@ -67,20 +67,14 @@ namespace Ray
                     ShowLoading(false);
                 }));
 
-                var resetEvent = new ManualResetEvent(false);
-                ThreadPool.QueueUserWorkItem((arg) =>
+                await Task.Run(() =>
                 {
                     loginResult = new UserService().Login(new LoginModel
                     {
                         Email = layoutUsername.EditText.Text,
                         Password = layoutPassword.EditText.Text
                     });
-
-                    resetEvent.Set();
                 });
-
-                resetEvent.Reset();
-                resetEvent.WaitOne();
 
                 HideLoading();
 
@@ -177,6 +171,7 @@ namespace Ray
             {
                 var ttView = toolTipsManager.Show(ToolTipHelper.GetTooltipByField(this, field, FindViewById<RelativeLayout>(Resource.Id.root_layout), ((Models.Enums.ValidateFieldEnum)typeFieldValidate).GetEnumDescription(), true));
                 ttView.Id = typeFieldValidate;
+                tooltipsViews.Remove(oldView);
                 tooltipsViews.Add(ttView);
             }
             else

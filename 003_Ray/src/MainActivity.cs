@@ -1,5 +1,5 @@
 using System;
-using System.Threading;
+using System.Threading.Tasks;
 using Android;
 using Android.App;
 using Android.Content;
@@ -58,17 +58,10 @@ namespace Ray
             };
         }
 
-        void LoadNews()
+        async void LoadNews()
         {
-            var resetEvent = new ManualResetEvent(false);
-            ThreadPool.QueueUserWorkItem((arg) =>
-            {
-                ((RayApplication)Application).SetNews();
-                ((RayApplication)Application).SetNewsByCategory(0, 0, AppSettings.NewsTakeNumber, string.Empty);
-                resetEvent.Set();
-            });
-
-            resetEvent.WaitOne();
+            ((RayApplication)Application).SetNews();
+            await ((RayApplication)Application).SetNewsByCategory(0, 0, AppSettings.NewsTakeNumber, string.Empty);
 
             newsAdapter = new NewsAdapter(((RayApplication)Application).news, this, this, new Models.Models.News.NewsAdapterProperties { WithLoadMore = false });
             newsRecyclerView.SetAdapter(newsAdapter);

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
+using System.Threading.Tasks;
 using Android;
 using Android.App;
 using Android.Content;
@@ -40,7 +40,7 @@ namespace Ray
         NewsAdapter newsAdapter;
         int currentFromIndex;
 
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             var newsCategoryId = Intent.GetIntExtra(Extras.NewsCategoryId.ToString(), 0);
             var newsCategoryName = Intent.GetStringExtra(Extras.NewsCategoryName.ToString().Trim());
@@ -60,14 +60,7 @@ namespace Ray
 
             if(newsCategoryId != 0)
             {
-                var resetEvent = new ManualResetEvent(false);
-                ThreadPool.QueueUserWorkItem((arg) =>
-                {
-                    ((RayApplication)Application).SetNewsByCategory(newsCategoryId, currentFromIndex, AppSettings.NewsTakeNumber, AppHelper.RemoveDiacritics(newsCategoryName));
-                    resetEvent.Set();
-                });
-
-                resetEvent.WaitOne();
+                await ((RayApplication)Application).SetNewsByCategory(newsCategoryId, currentFromIndex, AppSettings.NewsTakeNumber, AppHelper.RemoveDiacritics(newsCategoryName));
 
                 newsAdapter = new NewsAdapter(((RayApplication)Application).categoryNews[newsCategoryId], this, this, new Models.Models.News.NewsAdapterProperties());
                 currentFromIndex = AppSettings.NewsTakeNumber;
@@ -84,20 +77,13 @@ namespace Ray
                 newsRecyclerView.SetLayoutManager(glm);
                 var onScrollListener = new OnScrollListener(glm);
 
-                onScrollListener.LoadMoreEvent += (object sender, EventArgs e) =>
+                onScrollListener.LoadMoreEvent += async (object sender, EventArgs e) =>
                 {
                     if(!noMoreLoad)
                     {
                         //fetching data from server
-                        var resetEvent = new ManualResetEvent(false);
                         List<Models.Models.News.NewsModel> newNews = new List<Models.Models.News.NewsModel>();
-                        ThreadPool.QueueUserWorkItem((arg) =>
-                        {
-                            newNews = ((RayApplication)Application).SetNewsByCategory(newsCategoryId, currentFromIndex, AppSettings.NewsTakeNumber, AppHelper.RemoveDiacritics(newsCategoryName));
-                            resetEvent.Set();
-                        });
-
-                        resetEvent.WaitOne();
+                        newNews = await ((RayApplication)Application).SetNewsByCategory(newsCategoryId, currentFromIndex, AppSettings.NewsTakeNumber, AppHelper.RemoveDiacritics(newsCategoryName));
 
                         //is there more data to fetch
                         newsAdapter.NotifyItemRangeInserted(currentFromIndex, newNews.Count);

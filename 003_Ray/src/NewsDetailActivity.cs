@@ -26,7 +26,7 @@ using System.Collections.Generic;
 using TimeAgo;
 using System.Globalization;
 using Android.Animation;
-using System.Threading;
+using System.Threading.Tasks;
 
 namespace Ray
 {
@@ -58,7 +58,7 @@ namespace Ray
         string newsCoverImageUrl = string.Empty;
         CustomViewPager imageGalleryViewpager;
         FloatingActionButton shareButton;
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
 
@@ -82,31 +82,32 @@ namespace Ray
             shareButton = FindViewById<FloatingActionButton>(Resource.Id.fabShare);
             separatorView = FindViewById<View>(Resource.Id.newsDet_separatorView);
             wbNewsDetail = FindViewById<Android.Webkit.WebView>(Resource.Id.webViewNewsDetail);
-            ManualResetEvent resetEvent = new ManualResetEvent(false);
-            ThreadPool.QueueUserWorkItem((arg) =>
+            await Task.Run(() =>
             {
                 var solrNews = new NewsService().GetAllSolr(new ParamService
                 {
                     Url = AppSettings.ApiUrl + string.Format(AppSettings.GetNewsDetail, newsId.ToString())
                 });
 
-                newsModel = solrNews.response.docs.FirstOrDefault();
+                newsModel = solrNews?.response?.docs?.FirstOrDefault();
 
                 Models.Models.Solr.SolrResponse<GalleryModel> galleryResult = new GalleryService()
                     .GetAllSolr(new ParamService
                     {
-                        Url = string.Format(AppSettings.GetGalleries, newsModel.Galleries.FirstOrDefault())
+                        Url = string.Format(AppSettings.GetGalleries, newsModel?.Galleries.FirstOrDefault())
                     });
 
                 if (galleryResult != null)
                 {
                     galleryModel = galleryResult.response?.docs?.FirstOrDefault();
                 }
-
-                resetEvent.Set();
             });
 
-            resetEvent.WaitOne();
+            if (newsModel == null)
+            {
+                Finish();
+                return;
+            }
 
             txtNewsTitle.Text = newsModel.Title_en;
             txtNewsTitle.SetTypeface(RobotoBlack, TypefaceStyle.Bold);
@@ -175,13 +176,13 @@ namespace Ray
 
             if (newsDetailType == NewsListTemplate.PrintedEdition)
             {
-                SetupActionbar(false, newsModel.Nodes_slug.FirstOrDefault()?.Replace("-", " ")?.FirstCharToUpper());
+                SetupActionbar(false, newsModel.Nodes_slug?.FirstOrDefault()?.Replace("-", " ")?.FirstCharToUpper());
                 scrollView.SetOnScrollChangeListener(this);
                 scrollLayout.SetOnTouchListener(this);
             }
             else
             {
-                SetupActionbar(true, newsModel.Nodes_slug.FirstOrDefault()?.GetParsedLastCategoryName()?.Replace("-", " ")?.FirstCharToUpper());
+                SetupActionbar(true, newsModel.Nodes_slug?.FirstOrDefault()?.GetParsedLastCategoryName()?.Replace("-", " ")?.FirstCharToUpper());
             }
 
             shareButton.Click += (sender, e) =>
@@ -289,7 +290,7 @@ namespace Ray
                     ReturnPreviousActivity();
                 }
             }
-            else
+            else if (e.Action == MotionEventActions.Up)
             {
                 if (e.RawY > initialDownYCoord)
                 {

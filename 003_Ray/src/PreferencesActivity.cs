@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -57,7 +57,7 @@ namespace Ray
             HideLoading();
         }
 
-        void SaveTopics()
+        async void SaveTopics()
         {
             sharedPreferences.SaveKey(SharedPreferencesKey.SubscriptedCategories.ToString(), JsonConvert.SerializeObject(topics));
             var segment = new SegmentModel
@@ -66,13 +66,7 @@ namespace Ray
                 AppId = AppSettings.OneSignalAppId,
                 Topics = topics
             };
-            var resetEvent = new ManualResetEvent(false);
-            ThreadPool.QueueUserWorkItem((arg) =>
-            {
-                new SendService().SetSegments(segment);
-                resetEvent.Set();
-            });
-            resetEvent.WaitOne();
+            await Task.Run(() => new SendService().SetSegments(segment));
         }
     }
 }

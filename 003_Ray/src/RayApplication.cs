@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Runtime;
 using Ray.Common;
@@ -35,9 +36,10 @@ namespace Ray
             news = categoryNews[0];
         }
 
-        public List<NewsModel> SetNewsByCategory(int id, int from, int take, string name)
+        // Fetches the page off the main thread; the list that the adapters hold changes on the caller's (main) thread.
+        public async Task<List<NewsModel>> SetNewsByCategory(int id, int from, int take, string name)
         {
-            var page = new NewsService().GetByCategory(id == 0 ? AppSettings.HomeId : id, from, take, name) ?? new List<NewsModel>();
+            var page = await Task.Run(() => new NewsService().GetByCategory(id == 0 ? AppSettings.HomeId : id, from, take, name)) ?? new List<NewsModel>();
 
             if (!categoryNews.ContainsKey(id))
                 categoryNews[id] = new List<NewsModel>();

@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -46,12 +46,11 @@ namespace Ray
             HideLoading();
         }
 
-        void Register()
+        async void Register()
         {
             ShowLoading(false);
             RegisterResult result = null;
-            var resetEvent = new ManualResetEvent(false);
-            ThreadPool.QueueUserWorkItem((arg) =>
+            await Task.Run(() =>
             {
                 result = new UserService().RegisterUser(new UserRegisterModel
                 {
@@ -59,9 +58,7 @@ namespace Ray
                     Password = txtPassword.Text,
                     ConfirmPassword = txtConfirm.Text
                 });
-                resetEvent.Set();
             });
-            resetEvent.WaitOne();
             HideLoading();
 
             bool error = result.Error;

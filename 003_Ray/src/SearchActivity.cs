@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -36,21 +36,14 @@ namespace Ray
             HideLoading();
         }
 
-        void Search()
+        async void Search()
         {
             var text = txtSearch.Text?.Trim();
             if (string.IsNullOrEmpty(text))
                 return;
 
             ShowLoading(false);
-            List<NewsModel> news = null;
-            var resetEvent = new ManualResetEvent(false);
-            ThreadPool.QueueUserWorkItem((arg) =>
-            {
-                news = new NewsService().SearchNews(text);
-                resetEvent.Set();
-            });
-            resetEvent.WaitOne();
+            List<NewsModel> news = await Task.Run(() => new NewsService().SearchNews(text));
 
             bool found = news != null && news.Count > 0;
             txtNoResults.Visibility = found ? ViewStates.Gone : ViewStates.Visible;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -13,19 +13,11 @@ namespace Ray
     [Activity(MainLauncher = true, NoHistory = true, Theme = "@style/AppTheme")]
     public class SplashActivity : BaseActivity
     {
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
 
-            MenuModel sidebarMenu = null;
-            var resetEvent = new ManualResetEvent(false);
-            ThreadPool.QueueUserWorkItem((arg) =>
-            {
-                sidebarMenu = new MenuService().GetByCategory((int)MenuType.Sidebar);
-                resetEvent.Set();
-            });
-
-            resetEvent.WaitOne();
+            MenuModel sidebarMenu = await Task.Run(() => new MenuService().GetByCategory((int)MenuType.Sidebar));
 
             RayApplication.appMenu = sidebarMenu?.Items?.Select(x => new AppMenuModel { Title = x.Title, NodeId = x.Menu?.NodeId ?? 0, Url = x.Menu?.Url }).ToList() ?? new List<AppMenuModel>();
             bool userSaved = LoadUserData();

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -17,7 +17,7 @@ namespace Ray
         LinearLayout layCities, layForecast;
         TextView txtCity;
 
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.activity_weather);
@@ -30,28 +30,28 @@ namespace Ray
 
             var defaultCity = sharedPreferences.GetKey<string>(SharedPreferencesKey.DefaultCity.ToString());
             if (!string.IsNullOrEmpty(defaultCity))
-                ShowForecast(defaultCity);
+                await ShowForecast(defaultCity);
 
-            var cities = Load(() => new WeatherService().GetCities());
+            var cities = await Load(() => new WeatherService().GetCities());
             foreach (var city in cities ?? new List<string>())
             {
                 var txtCityItem = new TextView(this);
                 txtCityItem.TextSize = 18;
                 txtCityItem.Text = city;
                 txtCityItem.SetTypeface(RobotoRegular, Android.Graphics.TypefaceStyle.Normal);
-                txtCityItem.Click += delegate
+                txtCityItem.Click += async delegate
                 {
                     sharedPreferences.SaveKey(SharedPreferencesKey.DefaultCity.ToString(), city);
-                    ShowForecast(city);
+                    await ShowForecast(city);
                 };
                 layCities.AddView(txtCityItem);
             }
             HideLoading();
         }
 
-        void ShowForecast(string city)
+        async Task ShowForecast(string city)
         {
-            var forecast = Load(() => new WeatherService().GetByCity(city));
+            var forecast = await Load(() => new WeatherService().GetByCity(city));
             txtCity.Text = string.Format(GetString(Resource.String.weather_city), city);
             txtCity.Visibility = ViewStates.Visible;
             layForecast.RemoveAllViews();
@@ -71,18 +71,10 @@ namespace Ray
             layForecast.AddView(txtDay);
         }
 
-        T Load<T>(System.Func<T> call)
+        Task<T> Load<T>(System.Func<T> call)
         {
             ShowLoading(false);
-            T result = default(T);
-            var resetEvent = new ManualResetEvent(false);
-            ThreadPool.QueueUserWorkItem((arg) =>
-            {
-                result = call();
-                resetEvent.Set();
-            });
-            resetEvent.WaitOne();
-            return result;
+            return Task.Run(call);
         }
     }
 }

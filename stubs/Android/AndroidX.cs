@@ -17,6 +17,7 @@ namespace AndroidX.Fragment.App
 
     public class Fragment : Java.Lang.Object
     {
+        public Bundle Arguments { get; set; }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
     }
 

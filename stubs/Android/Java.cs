@@ -41,7 +41,12 @@ namespace Android.Net
 
 namespace Android.OS
 {
-    public class Bundle : Java.Lang.Object { }
+    public class Bundle : Java.Lang.Object
+    {
+        readonly System.Collections.Generic.Dictionary<string, string> strings = new System.Collections.Generic.Dictionary<string, string>();
+        public void PutString(string key, string value) => strings[key] = value;
+        public string GetString(string key) => strings.TryGetValue(key, out var value) ? value : null;
+    }
 
     public class Handler : Java.Lang.Object
     {

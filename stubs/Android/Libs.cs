@@ -9,7 +9,11 @@ using Com.OneSignal.Abstractions;
 
 namespace BumpTech.GlideLib
 {
-    public class Glide : Java.Lang.Object { public static RequestManager With(Context context) => new RequestManager(); }
+    public class Glide : Java.Lang.Object
+    {
+        public static RequestManager With(Context context) => new RequestManager();
+        public static RequestManager With(AndroidX.Fragment.App.Fragment fragment) => new RequestManager();
+    }
     public class RequestManager : Java.Lang.Object { public RequestBuilder Load(string @string) => new RequestBuilder { url = @string }; }
     public class RequestBuilder : Java.Lang.Object { internal string url; public void Into(ImageView view) => view.source = url; }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the phone itself, device class Android.Device.Phone (new Phone(appAssembly), Run(command)); its home screen shows the app's icon, tapped to launch it again: app, activity stack, main-thread queue, dialogs, tooltips, prefs, OneSignal.
+// Stand-in for the phone itself, device class Android.Device.Phone (new Phone(appAssembly), Run(command)); its home screen shows the app's icon, tapped to launch it again: app, activity stack, main-thread queue (an await on it resumes there, and a command ends only once the app's async work has posted its result), dialogs, tooltips, prefs, OneSignal.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,10 +40,11 @@ namespace Android.Device
         readonly List<Activity> stack = new List<Activity>();
         readonly List<(long due, long seq, Action action)> queue = new List<(long, long, Action)>();
         readonly List<Intent> opened = new List<Intent>();
+        readonly MainThread looper;
         Activity resumed;
         Thread main;
         long now, seq;
-        int openedMark;
+        int openedMark, pending;
         internal readonly Application Application;
         internal readonly Resources Resources = new Resources();
         internal readonly HashSet<string> Files;
@@ -55,6 +56,7 @@ namespace Android.Device
             this.app = app;
             Current = this;
             main = Thread.CurrentThread;
+            looper = new MainThread(this);
             var resource = app.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType("Id") != null);
             foreach (var kind in resource.GetNestedTypes())
                 foreach (var f in kind.GetFields().Where(f => f.IsLiteral))
@@ -63,13 +65,19 @@ namespace Android.Device
             foreach (var file in Files.Where(n => n.StartsWith("Resources/values/") && n.EndsWith(".xml")))
                 foreach (var e in XDocument.Load(app.GetManifestResourceStream(file)).Root.Elements())
                     values[Kind(e.Name.LocalName) + "/" + (string)e.Attribute("name")] = e.Value;
-            var appType = app.GetTypes().FirstOrDefault(t => t.IsDefined(typeof(ApplicationAttribute)));
-            var ctor = appType?.GetConstructor(new[] { typeof(IntPtr), typeof(Android.Runtime.JniHandleOwnership) });
-            Application = appType == null ? new Application() : (Application)(ctor?.Invoke(new object[] { IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer }) ?? Activator.CreateInstance(appType));
-            Application.OnCreate();
-            launcher = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true) ?? throw new DeviceException("no MainLauncher activity");
-            Start(new Intent(Application, launcher));
-            Drain();
+            var caller = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(looper);
+            try
+            {
+                var appType = app.GetTypes().FirstOrDefault(t => t.IsDefined(typeof(ApplicationAttribute)));
+                var ctor = appType?.GetConstructor(new[] { typeof(IntPtr), typeof(Android.Runtime.JniHandleOwnership) });
+                Application = appType == null ? new Application() : (Application)(ctor?.Invoke(new object[] { IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer }) ?? Activator.CreateInstance(appType));
+                Application.OnCreate();
+                launcher = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true) ?? throw new DeviceException("no MainLauncher activity");
+                Start(new Intent(Application, launcher));
+                Drain();
+            }
+            finally { SynchronizationContext.SetSynchronizationContext(caller); }
         }
 
         public Activity Activity => stack.LastOrDefault();
@@ -82,6 +90,14 @@ namespace Android.Device
         void IOneSignal.SetSubscription(bool enable) => Subscribed = enable;
 
         public string Run(string command)
+        {
+            var caller = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(looper);
+            try { return Execute(command); }
+            finally { SynchronizationContext.SetSynchronizationContext(caller); }
+        }
+
+        string Execute(string command)
         {
             Current = this;
             main = Thread.CurrentThread;
@@ -191,7 +207,7 @@ namespace Android.Device
 
         string IdName(int id) => names.TryGetValue(id, out var n) && n.StartsWith("Id/") ? n[3..] : id.ToString();
 
-        internal void Post(Action action, long delay) { lock (queue) queue.Add((now + delay, seq++, action)); }
+        internal void Post(Action action, long delay) { lock (queue) { queue.Add((now + delay, seq++, action)); Monitor.PulseAll(queue); } }
         internal void OnUi(Action action) { if (Thread.CurrentThread == main) action(); else Post(action, 0); }
 
         void Drain()
@@ -203,6 +219,7 @@ namespace Android.Device
                 (long due, long seq, Action action) next;
                 lock (queue)
                 {
+                    while (queue.Count == 0 && pending > 0) Monitor.Wait(queue);
                     if (queue.Count == 0) return;
                     next = queue.MinBy(q => (q.due, q.seq));
                     queue.Remove(next);
@@ -298,5 +315,15 @@ namespace Android.Device
         }
 
         class MenuItem : Java.Lang.Object, IMenuItem { public int ItemId { get; set; } }
+
+        // The main thread's SynchronizationContext: posts go to its queue; it counts the async void methods still running.
+        sealed class MainThread : SynchronizationContext
+        {
+            readonly Phone phone;
+            internal MainThread(Phone phone) { this.phone = phone; }
+            public override void Post(SendOrPostCallback d, object state) => phone.Post(() => d(state), 0);
+            public override void OperationStarted() { lock (phone.queue) phone.pending++; }
+            public override void OperationCompleted() { lock (phone.queue) { phone.pending--; Monitor.PulseAll(phone.queue); } }
+        }
     }
 }

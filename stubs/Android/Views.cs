@@ -14,7 +14,7 @@ using Android.Util;
 namespace Android.Views
 {
     public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
-    public enum MotionEventActions { Down = 0, Cancel = 3 }
+    public enum MotionEventActions { Down = 0, Up = 1, Cancel = 3 }
     public interface IMenu { }
     public interface IMenuItem { int ItemId { get; } }
     public class MotionEvent : Java.Lang.Object { public MotionEventActions Action { get; } public float RawY { get; } }

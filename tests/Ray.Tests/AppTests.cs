@@ -71,6 +71,8 @@ namespace Ray.Tests
             Assert.Contains("tooltip: Email inválido", screen);
             Assert.DoesNotContain("dialog:", screen);
             phone.Run("type #txt_forgot_password_email lector@ray.example");
+            phone.Run("type #txt_forgot_password_email lector@");
+            Assert.DoesNotContain("tooltip:", phone.Run("type #txt_forgot_password_email lector@ray.example"));
             Assert.Contains("dialog: Revise su email", phone.Run("tap #btn_submit"));
         }
 
@@ -167,7 +169,11 @@ namespace Ray.Tests
         public void Push_opens_the_note_or_the_section()
         {
             var phone = Home();
-            var screen = phone.Run("push {\"notificationType\":\"note\",\"id\":\"2\"}");
+            Assert.StartsWith("MainActivity", phone.Run("push {\"notificationType\":\"note\",\"id\":\"999\"}"));
+            var screen = phone.Run("push {\"notificationType\":\"note\",\"id\":\"33\"}");
+            Assert.Contains("#txtNewsDetailTitle TextView \"Aviso a nuestros lectores\"", screen);
+            Assert.Matches("#imgGallery ImageView \\[.*/news/33/5\\.jpg\\]", screen);
+            screen = phone.Run("push {\"notificationType\":\"note\",\"id\":\"2\"}");
             Assert.StartsWith("NewsDetailActivity", screen);
             Assert.Contains("#txtNewsDetailTitle TextView \"Boca presenta a su nuevo entrenador\"", screen);
             Assert.Contains("#webViewNewsDetail WebView \"Firmó por dos temporadas.\"", screen);

@@ -26,24 +26,26 @@ namespace Ray.Adapters
         public override Fragment GetItem(int position)
         {
             var sizes = JsonConvert.DeserializeObject<ImageSizesModel>(gallery.MediaSizesPaths[position]);
-            return new ImageGalleryFragment(context, sizes?.Size5Path);
+            return new ImageGalleryFragment(sizes?.Size5Path);
         }
 
-        private class ImageGalleryFragment : Fragment
+        // The system recreates a fragment through its parameterless constructor and gives it back its Arguments.
+        public class ImageGalleryFragment : Fragment
         {
-            private readonly Context context;
-            private readonly string imageUrl;
-
-            public ImageGalleryFragment(Context context, string imageUrl)
+            public ImageGalleryFragment()
             {
-                this.context = context;
-                this.imageUrl = imageUrl;
+            }
+
+            public ImageGalleryFragment(string imageUrl)
+            {
+                Arguments = new Bundle();
+                Arguments.PutString("imageUrl", imageUrl);
             }
 
             public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
             {
                 var view = inflater.Inflate(Resource.Layout.gallery_image_item, container, false);
-                Glide.With(context).Load(imageUrl).Into(view.FindViewById<ImageView>(Resource.Id.imgGallery));
+                Glide.With(this).Load(Arguments?.GetString("imageUrl")).Into(view.FindViewById<ImageView>(Resource.Id.imgGallery));
                 return view;
             }
         }

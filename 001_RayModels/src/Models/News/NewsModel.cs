@@ -90,31 +90,31 @@ namespace Ray.Models.Models.News
 
 		public string Size1Path
 		{
-			get { return _Size1Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size1Path : string.Format(AppSettings.ImageUrl, _Size1Path); }
+			get { return _Size1Path == null || _Size1Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size1Path : string.Format(AppSettings.ImageUrl, _Size1Path); }
 			set { _Size1Path = value; }
 		}
 
 		public string Size2Path
 		{
-			get { return _Size2Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size2Path : string.Format(AppSettings.ImageUrl, _Size2Path); }
+			get { return _Size2Path == null || _Size2Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size2Path : string.Format(AppSettings.ImageUrl, _Size2Path); }
 			set { _Size2Path = value; }
 		}
 
 		public string Size3Path
 		{
-			get { return _Size3Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size3Path : string.Format(AppSettings.ImageUrl, _Size3Path); }
+			get { return _Size3Path == null || _Size3Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size3Path : string.Format(AppSettings.ImageUrl, _Size3Path); }
 			set { _Size3Path = value; }
 		}
 
 		public string Size4Path
 		{
-			get { return _Size4Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size4Path : string.Format(AppSettings.ImageUrl, _Size4Path); }
+			get { return _Size4Path == null || _Size4Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size4Path : string.Format(AppSettings.ImageUrl, _Size4Path); }
 			set { _Size4Path = value; }
 		}
 
 		public string Size5Path
 		{
-			get { return _Size5Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size5Path : string.Format(AppSettings.ImageUrl, _Size5Path); }
+			get { return _Size5Path == null || _Size5Path.Contains(AppSettings.ImageUrl.Replace("/{0}", "")) ? _Size5Path : string.Format(AppSettings.ImageUrl, _Size5Path); }
 			set { _Size5Path = value; }
 		}
 	}
