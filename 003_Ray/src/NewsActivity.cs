@@ -82,8 +82,7 @@ namespace Ray
                     if(!noMoreLoad)
                     {
                         //fetching data from server
-                        List<Models.Models.News.NewsModel> newNews = new List<Models.Models.News.NewsModel>();
-                        newNews = await ((RayApplication)Application).SetNewsByCategory(newsCategoryId, currentFromIndex, AppSettings.NewsTakeNumber, AppHelper.RemoveDiacritics(newsCategoryName));
+                        List<Models.Models.News.NewsModel> newNews = await ((RayApplication)Application).SetNewsByCategory(newsCategoryId, currentFromIndex, AppSettings.NewsTakeNumber, AppHelper.RemoveDiacritics(newsCategoryName));
 
                         //is there more data to fetch
                         newsAdapter.NotifyItemRangeInserted(currentFromIndex, newNews.Count);

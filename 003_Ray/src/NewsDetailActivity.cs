@@ -90,11 +90,13 @@ namespace Ray
                 });
 
                 newsModel = solrNews?.response?.docs?.FirstOrDefault();
+                if (newsModel == null)
+                    return;
 
                 Models.Models.Solr.SolrResponse<GalleryModel> galleryResult = new GalleryService()
                     .GetAllSolr(new ParamService
                     {
-                        Url = string.Format(AppSettings.GetGalleries, newsModel?.Galleries.FirstOrDefault())
+                        Url = string.Format(AppSettings.GetGalleries, newsModel.Galleries.FirstOrDefault())
                     });
 
                 if (galleryResult != null)

@@ -63,7 +63,8 @@ namespace Ray.Services
                 {
                     Url = String.Format(AppSettings.GetNodeDetail, id)
                 });
-                if (nodeResult?.response?.docs?.FirstOrDefault()?.IsDiagrammable == true)
+                var node = nodeResult?.response?.docs?.FirstOrDefault();
+                if (node?.IsDiagrammable == true)
                 {
                     SolrResponse<LayoutInstanceModel> assets = assetsService.GetAllSolr(new ParamService()
                     {
@@ -83,7 +84,7 @@ namespace Ray.Services
                 {
                     news = GetAllSolr(new ParamService()
                     {
-                        Url = AppSettings.ApiUrl + String.Format(AppSettings.GetNewsForListing, (categoryName ?? nodeResult?.response?.docs?.FirstOrDefault()?.Title_en)?.ToLower(), from, take)
+                        Url = AppSettings.ApiUrl + String.Format(AppSettings.GetNewsForListing, (categoryName ?? node?.Title_en)?.ToLower(), from, take)
                     })?.response.docs?.ToList();
                 }
             }

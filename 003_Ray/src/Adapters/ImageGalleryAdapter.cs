@@ -13,12 +13,10 @@ namespace Ray.Adapters
     public class ImageGalleryAdapter : FragmentStatePagerAdapter
     {
         private readonly GalleryModel gallery;
-        private readonly Context context;
 
         public ImageGalleryAdapter(FragmentManager fm, GalleryModel gallery, Context context) : base(fm)
         {
             this.gallery = gallery;
-            this.context = context;
         }
 
         public override int Count => gallery?.MediaSizesPaths?.Count ?? 0;
