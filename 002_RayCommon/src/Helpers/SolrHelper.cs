@@ -23,6 +23,10 @@ namespace Ray.Common.Helpers
                         array = array.Take(to).ToArray();
                     }
                 }
+                else if (from!=0)
+                {
+                    array = array.Skip(from).ToArray();
+                }
                 var length = array.Length;
                 for (int i = 0; i <= array.Length - 1; i++)
                 {                    
