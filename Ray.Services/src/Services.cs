@@ -62,15 +62,15 @@ namespace Ray.Services
                     clave_valor = clave_valor + "&" + WebUtility.UrlEncode(key) + "=" + WebUtility.UrlEncode(data[key]);
                 }
 
-                var utf8 = Encoding.ASCII.GetBytes(clave_valor);
+                var bytes = Encoding.ASCII.GetBytes(clave_valor);
 
                 httpWebRequest.Method = "POST";
                 httpWebRequest.ContentType = "application/x-www-form-urlencoded";
-                httpWebRequest.ContentLength = utf8.Length;
+                httpWebRequest.ContentLength = bytes.Length;
 
                 using (var stream = httpWebRequest.GetRequestStream())
                 {
-                    stream.Write(utf8, 0, utf8.Length);
+                    stream.Write(bytes, 0, bytes.Length);
                 }
 
                 using (var response = (HttpWebResponse)httpWebRequest.GetResponse())
@@ -167,15 +167,15 @@ namespace Ray.Services
                     clave_valor = clave_valor + "&" + WebUtility.UrlEncode(key) + "=" + WebUtility.UrlEncode(data[key]);
                 }
 
-                var utf8 = Encoding.ASCII.GetBytes(clave_valor);
+                var bytes = Encoding.ASCII.GetBytes(clave_valor);
 
                 httpWebRequest.Method = "Put";
                 httpWebRequest.ContentType = "application/x-www-form-urlencoded";
-                httpWebRequest.ContentLength = utf8.Length;
+                httpWebRequest.ContentLength = bytes.Length;
 
                 using (var stream = httpWebRequest.GetRequestStream())
                 {
-                    stream.Write(utf8, 0, utf8.Length);
+                    stream.Write(bytes, 0, bytes.Length);
                 }
 
                 string json;

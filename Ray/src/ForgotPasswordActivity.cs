@@ -70,7 +70,7 @@ namespace Ray
                 }, 500);
             };
 
-            txt_forgot_password_email.TextChanged += (e, x) =>
+            txt_forgot_password_email.TextChanged += (sender, e) =>
             {
                 InputFieldChangeStatus(false, (int)ValidateFieldEnum.EmailInvalid, txt_forgot_password_email);
             };
@@ -92,7 +92,7 @@ namespace Ray
             }
 
             View tooltip = null;
-            var _tooltip = tooltipsViews.FirstOrDefault(v => v.Id == typeFieldValidate);
+            var oldTooltip = tooltipsViews.FirstOrDefault(v => v.Id == typeFieldValidate);
 
             if (typeFieldValidate == (int)ValidateFieldEnum.EmailInvalid)
             {
@@ -114,16 +114,16 @@ namespace Ray
 
             if (tooltip != null)
             {
-                tooltipsViews.Remove(_tooltip);
+                tooltipsViews.Remove(oldTooltip);
                 tooltipsViews.Add(tooltip);
                 return;
             }
 
-            if (_tooltip != null)
+            if (oldTooltip != null)
             {
-                _tooltip.PerformClick();
-                toolTipsManager.Dismiss(_tooltip, true);
-                tooltipsViews.Remove(_tooltip);
+                oldTooltip.PerformClick();
+                toolTipsManager.Dismiss(oldTooltip, true);
+                tooltipsViews.Remove(oldTooltip);
             }
         }
         private bool IsValid(string emailaddress)

@@ -19,7 +19,7 @@ namespace Ray
     public class LiveActivity : BaseActivity
     {
         HeaderModel header = new HeaderModel();
-        LinearLayout ll;
+        LinearLayout layPrograms;
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -27,7 +27,7 @@ namespace Ray
             SetContentView(Resource.Layout.activity_live);
             SetupActionbar(false, GetString(Resource.String.video), true);
             AnalyticsHelper.TrackScreen(this, "En vivo");
-            ll = FindViewById<LinearLayout>(Resource.Id.layFix);
+            layPrograms = FindViewById<LinearLayout>(Resource.Id.layFix);
             ShowLoading(false);
             Handler handler = new Handler();
             handler.PostDelayed(async () =>
@@ -59,13 +59,13 @@ namespace Ray
                         image.SetTag(Resource.Id.webView, isRadioTitle.HasValue ? (Java.Lang.Object)isRadioTitle.Value : null);
                         image.Click += delegate
                         {
-                            bool intent = (!string.IsNullOrEmpty(image.GetTag(Resource.Id.webView)?.ToString()) && Convert.ToBoolean(image.GetTag(Resource.Id.webView).ToString())) || image.GetTag(Resource.Id.tag).ToString().ToLower().Contains("pridavioclassics.com");
-                            if (intent)
+                            bool opensOutside = (!string.IsNullOrEmpty(image.GetTag(Resource.Id.webView)?.ToString()) && Convert.ToBoolean(image.GetTag(Resource.Id.webView).ToString())) || image.GetTag(Resource.Id.tag).ToString().ToLower().Contains("pridavioclassics.com");
+                            if (opensOutside)
                             {
-                                var uris = Android.Net.Uri.Parse(image.GetTag(Resource.Id.tag).ToString());
-                                var intents = new Intent(Intent.ActionView, uris);
-                                intents.AddFlags(ActivityFlags.NewTask);
-                                Android.App.Application.Context.StartActivity(intents);
+                                var uri = Android.Net.Uri.Parse(image.GetTag(Resource.Id.tag).ToString());
+                                var intent = new Intent(Intent.ActionView, uri);
+                                intent.AddFlags(ActivityFlags.NewTask);
+                                Android.App.Application.Context.StartActivity(intent);
                             }
                             else
                             {
@@ -77,7 +77,7 @@ namespace Ray
                             }
                             
                         };
-                        ll.AddView(view);
+                        layPrograms.AddView(view);
                     }
                 }
 

@@ -99,8 +99,8 @@ namespace Ray
             btn_continue.Click += delegate {
                 sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.AvoidLogin.ToString(), true);
 
-                Android.Content.Intent a2 = new Android.Content.Intent(this, typeof(MainActivity));
-                StartActivity(a2);
+                Android.Content.Intent intent = new Android.Content.Intent(this, typeof(MainActivity));
+                StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.slide_in, Resource.Animation.slide_out);
                 Finish();
             };
@@ -109,16 +109,16 @@ namespace Ray
             {
                 sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.AvoidLogin.ToString(), true);
 
-                Android.Content.Intent a2 = new Android.Content.Intent(this, typeof(RegisterActivity));
-                StartActivity(a2);
+                Android.Content.Intent intent = new Android.Content.Intent(this, typeof(RegisterActivity));
+                StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.slide_in, Resource.Animation.slide_out);
             };
 
            img_register.Click += delegate {
                 sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.AvoidLogin.ToString(), true);
 
-                Android.Content.Intent a2 = new Android.Content.Intent(this, typeof(RegisterActivity));
-                StartActivity(a2);
+                Android.Content.Intent intent = new Android.Content.Intent(this, typeof(RegisterActivity));
+                StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.slide_in, Resource.Animation.slide_out);
            };
 
@@ -132,8 +132,8 @@ namespace Ray
 
             forgot_password.Click += (object sender, System.EventArgs e) =>
             {
-                Android.Content.Intent ForgotPasswordActivity = new Android.Content.Intent(this, typeof(ForgotPasswordActivity));
-                StartActivity(ForgotPasswordActivity);
+                Android.Content.Intent intent = new Android.Content.Intent(this, typeof(ForgotPasswordActivity));
+                StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.slide_in, Resource.Animation.slide_out);
             };
         }
@@ -144,8 +144,8 @@ namespace Ray
             sharedPreferences.SaveKey<bool>(Models.Enums.SharedPreferencesKey.AvoidLogin.ToString(), false);
             sharedPreferences.SaveKey<string>(Models.Enums.SharedPreferencesKey.LoginType.ToString(), loginType.ToString());
             BaseActivity.currentUser = loginResult;
-            Android.Content.Intent a = new Android.Content.Intent(this, typeof(MainActivity));
-            StartActivity(a);
+            Android.Content.Intent intent = new Android.Content.Intent(this, typeof(MainActivity));
+            StartActivity(intent);
             OverridePendingTransition(Resource.Animation.slide_in, Resource.Animation.slide_out);
             Finish();
         }

@@ -29,7 +29,7 @@ namespace Ray
     public class MainActivity : BaseActivity
     {
         AndroidX.RecyclerView.Widget.RecyclerView newsRecyclerView;
-        AndroidX.RecyclerView.Widget.LinearLayoutManager glm;
+        AndroidX.RecyclerView.Widget.LinearLayoutManager layoutManager;
         NewsAdapter newsAdapter;
         AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout swipeLayout;
 
@@ -45,8 +45,8 @@ namespace Ray
 
             newsRecyclerView = FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.newsRecyclerView);
             swipeLayout = FindViewById<AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout>(Resource.Id.swipe_container);
-            glm = new LinearLayoutManager(this);
-            newsRecyclerView.SetLayoutManager(glm);
+            layoutManager = new LinearLayoutManager(this);
+            newsRecyclerView.SetLayoutManager(layoutManager);
             LoadNews();
 
             swipeLayout.Refresh += delegate

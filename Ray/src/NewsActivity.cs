@@ -36,7 +36,7 @@ namespace Ray
     {
         int newsCategoryId;
         AndroidX.RecyclerView.Widget.RecyclerView newsRecyclerView;
-        AndroidX.RecyclerView.Widget.LinearLayoutManager glm;
+        AndroidX.RecyclerView.Widget.LinearLayoutManager layoutManager;
         NewsAdapter newsAdapter;
         int currentFromIndex;
 
@@ -66,16 +66,16 @@ namespace Ray
                 currentFromIndex = AppSettings.NewsTakeNumber;
                 newsAdapter.NotifyItemRangeInserted(currentFromIndex, ((RayApplication)Application).categoryNews[newsCategoryId].Count);
                 newsRecyclerView.SetAdapter(newsAdapter);
-                glm = new LinearLayoutManager(this);
-                newsRecyclerView.SetLayoutManager(glm);
+                layoutManager = new LinearLayoutManager(this);
+                newsRecyclerView.SetLayoutManager(layoutManager);
             }
 
             if(((RayApplication)Application).categoryNews[newsCategoryId].Count >= AppSettings.NewsTakeNumber)
             {
-                glm = new LinearLayoutManager(this);
+                layoutManager = new LinearLayoutManager(this);
                 bool noMoreLoad = false;
-                newsRecyclerView.SetLayoutManager(glm);
-                var onScrollListener = new OnScrollListener(glm);
+                newsRecyclerView.SetLayoutManager(layoutManager);
+                var onScrollListener = new OnScrollListener(layoutManager);
 
                 onScrollListener.LoadMoreEvent += async (object sender, EventArgs e) =>
                 {

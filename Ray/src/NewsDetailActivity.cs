@@ -162,7 +162,7 @@ namespace Ray
             {
                 imgNewsCover.Visibility = ViewStates.Visible;
                 Glide.With(this).Load(newsCoverImageUrl).Into(imgNewsCover);
-                imgNewsCover.Click += (x, e) =>
+                imgNewsCover.Click += (sender, e) =>
                 {
                     this.Finish();
                     this.OverridePendingTransition(Resource.Animation.pull_in_left, Resource.Animation.push_out_right);

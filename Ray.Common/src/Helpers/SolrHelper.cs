@@ -5,22 +5,22 @@ namespace Ray.Common.Helpers
 {
     public static class SolrHelper
     {
-        public static string BuildIdsForSolrQuery(this string ids,int from=0, int to=0)
+        public static string BuildIdsForSolrQuery(this string ids,int from=0, int take=0)
         {
             string uniqueNodes = string.Empty;
             if (ids?.Contains(",") == true)
             {
                 int count = 0;
                 var array = ids.Split(',');
-                if (to!=0)
+                if (take!=0)
                 {
                     if (from!=0)
                     {
-                        array = array.Skip(from).Take(to).ToArray();
+                        array = array.Skip(from).Take(take).ToArray();
                     }
                     else
                     {
-                        array = array.Take(to).ToArray();
+                        array = array.Take(take).ToArray();
                     }
                 }
                 else if (from!=0)

@@ -15,8 +15,8 @@ namespace Ray.Services.Api
             var result = services.Get<ThemeModel>(parameters);
             if (result?.Data?.Structure == null)
                 return null;
-            var ss = Newtonsoft.Json.JsonConvert.DeserializeObject<ThemesConfig>(result.Data.Structure);
-            return ss?.SectionsColors;
+            var themesConfig = Newtonsoft.Json.JsonConvert.DeserializeObject<ThemesConfig>(result.Data.Structure);
+            return themesConfig?.SectionsColors;
         }
     }
 }
