@@ -347,13 +347,13 @@ namespace Ray
 
                             selectedMenuCategoryId = GetCategoryIdByName(txtMenItem.Text);
 
-                            if (currentCategory == txtMenItem.Text.ToString())
+                            if (currentCategory == txtMenItem.Text)
                             {
                                 navigationItemSelected = false;
                             }
 
-                            selectedMenuName = (txtMenItem.Text.ToString()).FirstCharToUpper();
-                            currentCategory = (txtMenItem.Text.ToString()).FirstCharToUpper();
+                            selectedMenuName = txtMenItem.Text.FirstCharToUpper();
+                            currentCategory = txtMenItem.Text.FirstCharToUpper();
 
                             string menuItemUrl = RayApplication.appMenu.FirstOrDefault(x => x.Title.ToUpper() == selectedMenuName.ToUpper())?.Url;
 

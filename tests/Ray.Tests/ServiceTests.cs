@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Ray.Tests
 {
-    // The service jobs no screen makes (DESIGN job 17) and the branches the screens rest on.
+    // The service calls no screen makes, and the branches the screens rest on.
     [Collection("server")]
     public class ServiceTests
     {

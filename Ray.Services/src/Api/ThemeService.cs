@@ -8,7 +8,6 @@ namespace Ray.Services.Api
     {
         public List<SectionsColor> GetAll()
         {
-           var param = new ParamService();
             Services services = new Services();
             ParamService parameters = new ParamService();
             parameters.Url = AppSettings.GetTheme;
